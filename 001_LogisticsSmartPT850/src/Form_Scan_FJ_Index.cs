@@ -1,0 +1,93 @@
+using System;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace LogisticsSmart_PT850
+{
+    /// <summary>
+    /// 发件扫描主界面
+    /// </summary>
+    public partial class Form_Scan_FJ_Index:Form
+    {
+
+        private Scanner1D scanner1d;
+
+        private AppConfig app = new AppConfig();
+
+        public Form_Scan_FJ_Index()
+        {
+            InitializeComponent();
+            scanner1d = Scanner1D.GetInstance(this);
+        }
+
+        private void Form_Scan_FJ_Index_Load(object sender, EventArgs e)
+        {
+            // The members are set before DataSource, so the binding uses ID and Name as soon as
+            // the table is attached.
+            cb_Code.DisplayMember = "Name";
+            cb_Code.ValueMember = "ID";
+            cb_Code.DataSource = app.BindComboBox("\\Program Files\\Data\\ZD.txt");
+            cb_Code.Focus();
+        }
+
+        private void scanner1d_OnScanedEvent(ScannerMsg.BARCODE decodeMsg)
+        {
+            cb_Code.Text = decodeMsg.code;
+        }
+
+        private void Form_Scan_FJ_Index_Activated(object sender, EventArgs e)
+        {
+            scanner1d.OnScanedEvent += new Scanner1D.ScannerEvent(this.scanner1d_OnScanedEvent);
+            scanner1d.EnableScanner(true);
+        }
+
+        private void Form_Scan_FJ_Index_Deactivate(object sender, EventArgs e)
+        {
+            scanner1d.OnScanedEvent -= this.scanner1d_OnScanedEvent;
+            scanner1d.DisableScanner(true);
+        }
+
+        private void bt_Exit_Click(object sender, EventArgs e)
+        {
+            Close();
+        }
+
+        private void bt_Save_Click(object sender, EventArgs e)
+        {
+            // The cast assumes BindComboBox returned a DataTable with string "ID" and "Name"
+            // columns.
+            DataTable ZDList = (DataTable)cb_Code.DataSource;
+            // Matches an exact ID or any Name containing the text. The first row in table order
+            // wins, and empty text matches the first row that has a name.
+            DataRow row = ZDList.AsEnumerable().FirstOrDefault(p => p.Field<string>("ID") == cb_Code.Text || p.Field<string>("Name").Contains(cb_Code.Text));
+            if (row == null)
+            {
+                MessageBox.Show("该网点不存在!" , "错误");
+                return;
+            }
+            // Selecting by row[0] makes cb_Code.Text show that outlet's Name, which is passed on
+            // as ZDName.
+            cb_Code.SelectedValue = row[0].ToString();
+
+            Form_Scan_FJ_Main rf = new Form_Scan_FJ_Main();
+            rf.ZDCode = cb_Code.SelectedValue.ToString();
+            rf.ZDName = cb_Code.Text;
+            // This is modal, so this form's Deactivate releases the scanner while the dialog is
+            // open.
+            rf.ShowDialog();
+        }
+
+        private void cb_Code_KeyPress(object sender, KeyPressEventArgs e)
+        {
+            if (e.KeyChar == (char)27)
+            {
+                Close();
+            }
+            if (e.KeyChar == '\r')
+            {
+                bt_Save_Click(null, null);
+            }
+        }
+    }
+}

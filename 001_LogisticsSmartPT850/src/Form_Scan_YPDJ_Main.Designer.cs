@@ -1,0 +1,154 @@
+namespace LogisticsSmart_PT850
+{
+    partial class Form_Scan_YPDJ_Main
+    {
+        /// <summary> 
+        /// 必需的设计器变量。
+        /// </summary>
+        private System.ComponentModel.IContainer components;
+        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.TextBox tb_Code;
+        private System.Windows.Forms.Button bt_Exit;
+        private System.Windows.Forms.Button bt_Save;
+        private System.Windows.Forms.Label label2;
+        private System.Windows.Forms.Label label3;
+        private System.Windows.Forms.Label lb_Sum;
+        private System.Windows.Forms.TextBox tb_ParentCode;
+        private System.Windows.Forms.TextBox tb_Count;
+
+        /// <summary> 
+        /// 清理所有正在使用的资源。
+        /// </summary>
+        /// <param name="disposing">如果应释放托管资源，为 true；否则为 false。</param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Windows 窗体设计器生成的代码
+
+        /// <summary> 
+        /// 设计器支持所需的方法 - 不要
+        /// 使用代码编辑器修改此方法的内容。
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.label1 = new System.Windows.Forms.Label();
+            this.tb_Code = new System.Windows.Forms.TextBox();
+            this.bt_Exit = new System.Windows.Forms.Button();
+            this.bt_Save = new System.Windows.Forms.Button();
+            this.label2 = new System.Windows.Forms.Label();
+            this.label3 = new System.Windows.Forms.Label();
+            this.lb_Sum = new System.Windows.Forms.Label();
+            this.tb_ParentCode = new System.Windows.Forms.TextBox();
+            this.tb_Count = new System.Windows.Forms.TextBox();
+            this.SuspendLayout();
+            // 
+            // label1
+            // 
+            this.label1.Location = new System.Drawing.Point(8,40);
+            this.label1.Name = "label1";
+            this.label1.Size = new System.Drawing.Size(65,20);
+            this.label1.Text = "主单号：";
+            // 
+            // tb_Code
+            // 
+            this.tb_Code.Location = new System.Drawing.Point(71,78);
+            this.tb_Code.Name = "tb_Code";
+            this.tb_Code.Size = new System.Drawing.Size(160,23);
+            this.tb_Code.TabIndex = 2;
+            this.tb_Code.TextChanged += new System.EventHandler(this.tb_Code_TextChanged);
+            this.tb_Code.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.tb_Count_KeyPress);
+            // 
+            // bt_Exit
+            // 
+            this.bt_Exit.BackColor = System.Drawing.Color.SkyBlue;
+            this.bt_Exit.Location = new System.Drawing.Point(8,212);
+            this.bt_Exit.Name = "bt_Exit";
+            this.bt_Exit.Size = new System.Drawing.Size(90,30);
+            this.bt_Exit.TabIndex = 4;
+            this.bt_Exit.Text = "退出[ESC]";
+            this.bt_Exit.Click += new System.EventHandler(this.bt_Exit_Click);
+            // 
+            // bt_Save
+            // 
+            this.bt_Save.BackColor = System.Drawing.Color.SkyBlue;
+            this.bt_Save.Location = new System.Drawing.Point(141,212);
+            this.bt_Save.Name = "bt_Save";
+            this.bt_Save.Size = new System.Drawing.Size(90,30);
+            this.bt_Save.TabIndex = 5;
+            this.bt_Save.Text = "保存[ENT]";
+            this.bt_Save.Click += new System.EventHandler(this.bt_Save_Click);
+            // 
+            // label2
+            // 
+            this.label2.Location = new System.Drawing.Point(8,79);
+            this.label2.Name = "label2";
+            this.label2.Size = new System.Drawing.Size(83,20);
+            this.label2.Text = "子单号：";
+            // 
+            // label3
+            // 
+            this.label3.ForeColor = System.Drawing.Color.Black;
+            this.label3.Location = new System.Drawing.Point(8,118);
+            this.label3.Name = "label3";
+            this.label3.Size = new System.Drawing.Size(83,20);
+            this.label3.Text = "数量：";
+            // 
+            // lb_Sum
+            // 
+            this.lb_Sum.ForeColor = System.Drawing.Color.Red;
+            this.lb_Sum.Location = new System.Drawing.Point(8,157);
+            this.lb_Sum.Name = "lb_Sum";
+            this.lb_Sum.Size = new System.Drawing.Size(146,20);
+            this.lb_Sum.Text = "已采集：";
+            // 
+            // tb_ParentCode
+            // 
+            this.tb_ParentCode.BackColor = System.Drawing.SystemColors.ControlLight;
+            this.tb_ParentCode.Enabled = false;
+            this.tb_ParentCode.Location = new System.Drawing.Point(71,39);
+            this.tb_ParentCode.Name = "tb_ParentCode";
+            this.tb_ParentCode.Size = new System.Drawing.Size(160,23);
+            this.tb_ParentCode.TabIndex = 1;
+            // 
+            // tb_Count
+            // 
+            this.tb_Count.Location = new System.Drawing.Point(71,117);
+            this.tb_Count.Name = "tb_Count";
+            this.tb_Count.Size = new System.Drawing.Size(160,23);
+            this.tb_Count.TabIndex = 3;
+            this.tb_Count.GotFocus += new System.EventHandler(this.tb_Count_GotFocus);
+            this.tb_Count.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.tb_Count_KeyPress);
+            // 
+            // Form_Scan_YPDJ_Main
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(96F,96F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
+            this.BackColor = System.Drawing.SystemColors.Window;
+            this.ClientSize = new System.Drawing.Size(238,295);
+            this.Controls.Add(this.bt_Save);
+            this.Controls.Add(this.bt_Exit);
+            this.Controls.Add(this.tb_ParentCode);
+            this.Controls.Add(this.tb_Count);
+            this.Controls.Add(this.tb_Code);
+            this.Controls.Add(this.lb_Sum);
+            this.Controls.Add(this.label3);
+            this.Controls.Add(this.label2);
+            this.Controls.Add(this.label1);
+            this.Name = "Form_Scan_YPDJ_Main";
+            this.Text = "一票多件扫描";
+            this.Deactivate += new System.EventHandler(this.Form_Scan_YPDJ_Main_Deactivate);
+            this.Load += new System.EventHandler(this.Form_Scan_YPDJ_Main_Load);
+            this.Activated += new System.EventHandler(this.Form_Scan_YPDJ_Main_Activated);
+            this.ResumeLayout(false);
+
+        }
+
+        #endregion
+    }
+}
