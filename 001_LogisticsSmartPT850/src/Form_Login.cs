@@ -49,6 +49,8 @@ namespace LogisticsSmart_PT850
                 UserName = tb_UserName.Text.ToUpper();
                 UserId = tb_UserName.Text.Trim();
                 Form_Main fm = new Form_Main();
+                // Logging off closes the menu and brings this form back.
+                fm.Closed += delegate { Show(); };
                 fm.Show();
                 // Hide, not Close, so Closing does not deregister the hot key while the main form
                 // runs.
@@ -147,6 +149,8 @@ namespace LogisticsSmart_PT850
         {
             SysUI.D300SysUI_CloseSound();
             SysUI.D300SysUI_DeRegisterSwitchSip(MsgWin.Hwnd, HotKdyId);
+            // Stops the trigger-key thread, which would otherwise keep the process alive.
+            Scanner1D.GetInstance(this).Dispose();
         }
     }
 }

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Linq;
 using System.Data;
 
-using Database;
 using ScannerKey;
 
 namespace LogisticsSmart_PT850

@@ -214,7 +214,7 @@ namespace LogisticsSmart_PT850
                 6. 留仓件数 开始1     3           PadRight(5)
              */
             String Data = "08LC".PadRight(16) +
-                   DateTime.Now.ToString("yyyyMMddhhmmss") + "  " + this.tb_Code.Text.PadRight(16)+ Form_Login.UserId.PadRight(9) + 
+                   DateTime.Now.ToString("yyyyMMddHHmmss") + "  " + this.tb_Code.Text.PadRight(16)+ Form_Login.UserId.PadRight(9) + 
                    this.tb_Count.Text.PadRight(5) ;
 
             // A record is 16+14+2+16+9+5 = 62 characters when the fields fit: "08LC" padded to 16,

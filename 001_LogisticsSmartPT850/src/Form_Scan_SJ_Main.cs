@@ -110,7 +110,7 @@ namespace LogisticsSmart_PT850
             //消息码 + 人员代码 + 当前时间 + 提单号 + 操作员代码+ 数量
             //  2      14          14         16        9          5
             string v = "01" + this.RYCode.PadRight(14) +
-                           DateTime.Now.ToString("yyyyMMddhhmmss") + "  " +
+                           DateTime.Now.ToString("yyyyMMddHHmmss") + "  " +
                            tb_Code.Text.PadRight(16) +
                            Form_Login.UserId.PadRight(9) +
                            tb_Count.Text.PadRight(5);

@@ -262,7 +262,7 @@ namespace LogisticsSmart_PT850
              */
 
             string Data = "15" + this.tb_ComeCode.Text.PadRight(25) + this.tb_GoCode.Text.PadRight(25) +
-                DateTime.Now.ToString("yyyyMMddhhmmss") + Form_Login.UserId.PadRight(9) ;
+                DateTime.Now.ToString("yyyyMMddHHmmss") + Form_Login.UserId.PadRight(9) ;
 
             // A record is 2+25+25+14+9 = 75 characters when the fields fit. PadRight never cuts,
             // so a code over 25 characters shifts every later field. The total rises only when

@@ -1,0 +1,88 @@
+using System;
+using System.Data;
+using System.Windows.Forms;
+using System.Linq;
+
+namespace LogisticsSmart_PT850
+{
+    public partial class Form_Scan_PJ_Index : Form
+    {
+        private Scanner1D scanner1d;
+        public Form_Scan_PJ_Index()
+        {
+            InitializeComponent();
+            scanner1d = Scanner1D.GetInstance(this);
+        }
+
+        AppConfig app = new AppConfig();
+
+        private void Form_Scan_PJ_Index_Load(object sender, EventArgs e)
+        {
+            cb_Code.DisplayMember = "Name";
+            cb_Code.ValueMember = "ID";
+            cb_Code.DataSource = app.BindComboBox("\\Program Files\\Data\\RY.txt");
+            cb_Code.Focus();
+        }
+
+        private void scanner1d_OnScanedEvent(ScannerMsg.BARCODE decodeMsg)
+        {
+            cb_Code.Text = decodeMsg.code;
+        }
+        //激活事件
+        private void Form_Scan_PJ_Index_Activated(object sender, EventArgs e)
+        {
+            scanner1d.OnScanedEvent += new Scanner1D.ScannerEvent(scanner1d_OnScanedEvent);
+            scanner1d.EnableScanner(true);
+        }
+
+        private void Form_Scan_PJ_Index_Deactivate(object sender, EventArgs e)
+        {
+            scanner1d.OnScanedEvent -= new Scanner1D.ScannerEvent(scanner1d_OnScanedEvent);
+            scanner1d.DisableScanner(true);
+        }
+
+        /// <summary>
+        /// 27 is Esc and 13 is Enter, matching the button captions.
+        /// </summary>
+        private void cb_Code_KeyPress(object sender, KeyPressEventArgs e)
+        {
+            //退出
+            if (e.KeyChar == 27)
+            {
+                this.Close();
+            }
+            //进入
+            if (e.KeyChar == 13)
+            {
+                bt_Save_Click(null, null);
+            }
+        }
+
+        private void bt_Exit_Click(object sender, EventArgs e)
+        {
+            this.Close();
+        }
+
+        private void bt_Save_Click(object sender, EventArgs e)
+        {
+            var t = cb_Code.DataSource as DataTable;
+            // An exact ID or any Name containing the text matches; the first such row in file
+            // order is taken.
+            var info = t.AsEnumerable().FirstOrDefault(p => p.Field<string>("ID") == cb_Code.Text || p.Field<string>("Name").Contains(cb_Code.Text));
+            if (info == null)
+            {
+                MessageBox.Show("该业务员不存在!", "错误");
+                return;
+            }
+            // Column 0 is taken as the ID; setting SelectedValue also replaces the text with that
+            // row's Name, which becomes RYName.
+            cb_Code.SelectedValue = info[0].ToString();
+
+            Form_Scan_PJ_Main form_pjmain = new Form_Scan_PJ_Main{ RYCode = cb_Code.SelectedValue .ToString(), RYName = cb_Code.Text};
+
+            // The modal child deactivates this form, which hands the scanner events to the child
+            // until it closes.
+            form_pjmain.ShowDialog();
+        }
+    }
+}

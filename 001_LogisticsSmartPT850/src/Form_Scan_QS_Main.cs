@@ -1,0 +1,225 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Text;
+using System.Windows.Forms;
+
+namespace LogisticsSmart_PT850
+{
+    /// <summary>
+    /// Sign-off screen: each save appends one line to POD.TXT in the layout that
+    /// Form_Query.BindDataGridQS reads, and the total counts the lines of that file.
+    /// </summary>
+    public class Form_Scan_QS_Main : System.Windows.Forms.Form
+    {
+        private System.Windows.Forms.TextBox tb_Code;
+        private System.Windows.Forms.Button bt_Exit;
+        private System.Windows.Forms.Button bt_Save;
+        private System.Windows.Forms.Label label2;
+        private System.Windows.Forms.Label Label1;
+        private System.Windows.Forms.Label lb_Sum;
+        private System.Windows.Forms.TextBox tb_Status;
+        /// <summary>
+        /// 必需的设计器变量。
+        /// </summary>
+        private System.ComponentModel.Container components = null;
+        private Scanner1D scanner1d;
+        private AppConfig app = new AppConfig();
+        private string path = "\\Program Files\\Data\\POD.TXT";
+        private int sum = 0;
+        public Form_Scan_QS_Main()
+        {
+            //
+            // Windows 窗体设计器支持所必需的
+            //
+            InitializeComponent();
+            scanner1d = Scanner1D.GetInstance(this);
+        }
+
+        /// <summary>
+        /// 清理所有正在使用的资源。
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && components != null)
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Windows 窗体设计器生成的代码
+        /// <summary>
+        /// 设计器支持所需的方法 - 不要使用代码编辑器修改
+        /// 此方法的内容。
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.tb_Code = new System.Windows.Forms.TextBox();
+            this.bt_Exit = new System.Windows.Forms.Button();
+            this.bt_Save = new System.Windows.Forms.Button();
+            this.label2 = new System.Windows.Forms.Label();
+            this.Label1 = new System.Windows.Forms.Label();
+            this.lb_Sum = new System.Windows.Forms.Label();
+            this.tb_Status = new System.Windows.Forms.TextBox();
+            this.SuspendLayout();
+            // 
+            // tb_Code
+            // 
+            this.tb_Code.Location = new System.Drawing.Point(57, 56);
+            this.tb_Code.Name = "tb_Code";
+            this.tb_Code.Size = new System.Drawing.Size(174, 23);
+            this.tb_Code.TabIndex = 1;
+            this.tb_Code.TextChanged += new System.EventHandler(this.tb_Code_TextChanged);
+            this.tb_Code.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.tb_Status_KeyPress);
+            // 
+            // bt_Exit
+            // 
+            this.bt_Exit.BackColor = System.Drawing.Color.SkyBlue;
+            this.bt_Exit.Location = new System.Drawing.Point(8, 201);
+            this.bt_Exit.Name = "bt_Exit";
+            this.bt_Exit.Size = new System.Drawing.Size(90, 30);
+            this.bt_Exit.TabIndex = 3;
+            this.bt_Exit.Text = "退出[ESC]";
+            this.bt_Exit.Click += new System.EventHandler(this.bt_Exit_Click);
+            // 
+            // bt_Save
+            // 
+            this.bt_Save.BackColor = System.Drawing.Color.SkyBlue;
+            this.bt_Save.Location = new System.Drawing.Point(141, 201);
+            this.bt_Save.Name = "bt_Save";
+            this.bt_Save.Size = new System.Drawing.Size(90, 30);
+            this.bt_Save.TabIndex = 4;
+            this.bt_Save.Text = "保存[ENT]";
+            this.bt_Save.Click += new System.EventHandler(this.bt_Save_Click);
+            // 
+            // label2
+            // 
+            this.label2.Location = new System.Drawing.Point(8, 57);
+            this.label2.Name = "label2";
+            this.label2.Size = new System.Drawing.Size(83, 20);
+            this.label2.Text = "单号：";
+            // 
+            // Label1
+            // 
+            this.Label1.ForeColor = System.Drawing.Color.Black;
+            this.Label1.Location = new System.Drawing.Point(8, 96);
+            this.Label1.Name = "Label1";
+            this.Label1.Size = new System.Drawing.Size(165, 20);
+            this.Label1.Text = "状态：";
+            // 
+            // lb_Sum
+            // 
+            this.lb_Sum.ForeColor = System.Drawing.Color.Red;
+            this.lb_Sum.Location = new System.Drawing.Point(8, 135);
+            this.lb_Sum.Name = "lb_Sum";
+            this.lb_Sum.Size = new System.Drawing.Size(165, 20);
+            this.lb_Sum.Text = "已采集：";
+            // 
+            // tb_Status
+            // 
+            this.tb_Status.Location = new System.Drawing.Point(57, 95);
+            this.tb_Status.Name = "tb_Status";
+            this.tb_Status.Size = new System.Drawing.Size(174, 23);
+            this.tb_Status.TabIndex = 2;
+            this.tb_Status.MaxLength = 2;
+            this.tb_Status.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.tb_Status_KeyPress);
+            // 
+            // Form_Scan_QS_Main
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(96F, 96F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
+            this.BackColor = System.Drawing.SystemColors.Window;
+            this.ClientSize = new System.Drawing.Size(238, 295);
+            this.Controls.Add(this.bt_Save);
+            this.Controls.Add(this.bt_Exit);
+            this.Controls.Add(this.tb_Status);
+            this.Controls.Add(this.tb_Code);
+            this.Controls.Add(this.lb_Sum);
+            this.Controls.Add(this.Label1);
+            this.Controls.Add(this.label2);
+            this.Name = "Form_Scan_QS_Main";
+            this.Text = "签收";
+            this.Deactivate += new System.EventHandler(this.Form_Scan_QS_Main_Deactivate);
+            this.Load += new System.EventHandler(this.Form_Scan_QS_Main_Load);
+            this.Activated += new System.EventHandler(this.Form_Scan_QS_Main_Activated);
+            this.ResumeLayout(false);
+        }
+        #endregion
+
+
+        private void scanner1d_OnScanedEvent(ScannerMsg.BARCODE decodeMsg)
+        {
+            tb_Code.Text = decodeMsg.code;
+        }
+
+        private void Form_Scan_QS_Main_Load(object sender, System.EventArgs e)
+        {
+            // The total is the number of records already in POD.TXT.
+            if (File.Exists(path))
+            {
+                sum = File.ReadAllLines(path, Encoding.Default).Length;
+            }
+            lb_Sum.Text = "已采集：" + sum.ToString();
+            tb_Code.Focus();
+        }
+
+        private void Form_Scan_QS_Main_Activated(object sender, System.EventArgs e)
+        {
+            scanner1d.OnScanedEvent += new Scanner1D.ScannerEvent(scanner1d_OnScanedEvent);
+            scanner1d.EnableScanner(true);
+        }
+
+        private void Form_Scan_QS_Main_Deactivate(object sender, System.EventArgs e)
+        {
+            scanner1d.OnScanedEvent -= new Scanner1D.ScannerEvent(scanner1d_OnScanedEvent);
+            scanner1d.DisableScanner(true);
+        }
+
+        private void bt_Exit_Click(object sender, System.EventArgs e)
+        {
+            Close();
+        }
+
+        private void bt_Save_Click(object sender, System.EventArgs e)
+        {
+            Scanner1D.IsScan = true;
+            tb_Code_TextChanged(null, null);
+        }
+
+        private void tb_Status_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
+        {
+            // 27 is Esc and 13 is Enter. Both text boxes use this handler.
+            if ((int)(e.KeyChar) == 27)
+            {
+                Close();
+            }
+            if ((int)(e.KeyChar) == 13)
+            {
+                Scanner1D.IsScan = true;
+                tb_Code_TextChanged(null, null);
+            }
+        }
+
+        private void tb_Code_TextChanged(object sender, System.EventArgs e)
+        {
+            if (!string.IsNullOrEmpty(tb_Code.Text) && Scanner1D.IsScan)
+            {
+                //操作员 9 + 单号 16 + 签收状态 2 + 2 空格 + 时间 14
+                string text = Form_Login.UserId.PadRight(9) + tb_Code.Text.PadRight(16) + tb_Status.Text.PadRight(2) + "  " + DateTime.Now.ToString("yyyyMMddHHmmss");
+                // AppConfig.Data_Add reads the waybill at offset 32, past the end of this line,
+                // so the record is appended here.
+                using (StreamWriter sWrite = new StreamWriter(path, true, Encoding.Default))
+                {
+                    sWrite.WriteLine(text);
+                }
+                sum++;
+                lb_Sum.Text = "已采集：" + sum.ToString();
+                // The status stays for the next waybill.
+                Scanner1D.IsScan = false;
+                tb_Code.Focus();
+                tb_Code.Text = string.Empty;
+            }
+        }
+    }
+}
