@@ -456,7 +456,7 @@ namespace LogisticsSmart_PT850
         public string GetUserNameByUserId(string UserId)
         {
             //工作人员
-            string rypath = @"\Program Files\Data\RY.txt";
+            string rypath = @"\Program Files\Data\RY.TXT";
             List<string> strlist = new List<string>();
 
             if (File.Exists(rypath))
@@ -486,7 +486,7 @@ namespace LogisticsSmart_PT850
         public string GetZDNameByZDId(string ZDId)
         {
             //网点
-            string zdpath = @"\Program Files\Data\ZD.txt";
+            string zdpath = @"\Program Files\Data\ZD.TXT";
             List<string> strlist = new List<string>();
 
             if (File.Exists(zdpath))

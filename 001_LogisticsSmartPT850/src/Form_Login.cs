@@ -69,7 +69,7 @@ namespace LogisticsSmart_PT850
         /// </summary>
         private bool LoginSuccess()
         {
-            string filename = "\\Program Files\\Data\\USER.txt";
+            string filename = "\\Program Files\\Data\\USER.TXT";
             List<string> list = new List<string>();
             if (File.Exists(filename))
             {
@@ -104,7 +104,7 @@ namespace LogisticsSmart_PT850
         /// </summary>
         private string GetUserIdByUserName()
         {
-            string filename = "\\Program Files\\Data\\RY.txt";
+            string filename = "\\Program Files\\Data\\RY.TXT";
             List<string> list = new List<string>();
             if (File.Exists(filename))
             {

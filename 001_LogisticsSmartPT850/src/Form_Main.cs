@@ -25,6 +25,13 @@ namespace LogisticsSmart_PT850
 		private Button Exit;
 		private Button bt_Scan_Sign;
         private Button bt_Set;
+        private Button bt_Scan_Multiple;
+        private Button bt_Scan_Load;
+        private Button bt_Scan_Unload;
+        private Button bt_Scan_Bag;
+        private Button bt_Scan_Unbag;
+        private Button bt_Scan_Transfer;
+        private Button bt_Scan_Storage;
         #endregion
 
         public Form_Main()
@@ -61,6 +68,13 @@ namespace LogisticsSmart_PT850
             this.Exit = new System.Windows.Forms.Button();
             this.bt_Scan_Sign = new System.Windows.Forms.Button();
             this.bt_Set = new System.Windows.Forms.Button();
+            this.bt_Scan_Multiple = new System.Windows.Forms.Button();
+            this.bt_Scan_Load = new System.Windows.Forms.Button();
+            this.bt_Scan_Unload = new System.Windows.Forms.Button();
+            this.bt_Scan_Bag = new System.Windows.Forms.Button();
+            this.bt_Scan_Unbag = new System.Windows.Forms.Button();
+            this.bt_Scan_Transfer = new System.Windows.Forms.Button();
+            this.bt_Scan_Storage = new System.Windows.Forms.Button();
             this.SuspendLayout();
             // 
             // bt_Scan_Receive
@@ -183,6 +197,76 @@ namespace LogisticsSmart_PT850
             this.bt_Set.Text = "设置[11]";
             this.bt_Set.Click += new System.EventHandler(this.bt_Set_Click);
             // 
+            // bt_Scan_Multiple
+            // 
+            this.bt_Scan_Multiple.BackColor = System.Drawing.Color.SkyBlue;
+            this.bt_Scan_Multiple.Location = new System.Drawing.Point(11, 280);
+            this.bt_Scan_Multiple.Name = "bt_Scan_Multiple";
+            this.bt_Scan_Multiple.Size = new System.Drawing.Size(100, 30);
+            this.bt_Scan_Multiple.TabIndex = 12;
+            this.bt_Scan_Multiple.Text = "一票多件扫描[12]";
+            this.bt_Scan_Multiple.Click += new System.EventHandler(this.bt_Scan_Multiple_Click);
+            // 
+            // bt_Scan_Load
+            // 
+            this.bt_Scan_Load.BackColor = System.Drawing.Color.SkyBlue;
+            this.bt_Scan_Load.Location = new System.Drawing.Point(127, 280);
+            this.bt_Scan_Load.Name = "bt_Scan_Load";
+            this.bt_Scan_Load.Size = new System.Drawing.Size(100, 30);
+            this.bt_Scan_Load.TabIndex = 13;
+            this.bt_Scan_Load.Text = "押车员上货[13]";
+            this.bt_Scan_Load.Click += new System.EventHandler(this.bt_Scan_Load_Click);
+            // 
+            // bt_Scan_Unload
+            // 
+            this.bt_Scan_Unload.BackColor = System.Drawing.Color.SkyBlue;
+            this.bt_Scan_Unload.Location = new System.Drawing.Point(11, 323);
+            this.bt_Scan_Unload.Name = "bt_Scan_Unload";
+            this.bt_Scan_Unload.Size = new System.Drawing.Size(100, 30);
+            this.bt_Scan_Unload.TabIndex = 14;
+            this.bt_Scan_Unload.Text = "押车员下货[14]";
+            this.bt_Scan_Unload.Click += new System.EventHandler(this.bt_Scan_Unload_Click);
+            // 
+            // bt_Scan_Bag
+            // 
+            this.bt_Scan_Bag.BackColor = System.Drawing.Color.SkyBlue;
+            this.bt_Scan_Bag.Location = new System.Drawing.Point(127, 323);
+            this.bt_Scan_Bag.Name = "bt_Scan_Bag";
+            this.bt_Scan_Bag.Size = new System.Drawing.Size(100, 30);
+            this.bt_Scan_Bag.TabIndex = 15;
+            this.bt_Scan_Bag.Text = "装袋扫描[15]";
+            this.bt_Scan_Bag.Click += new System.EventHandler(this.bt_Scan_Bag_Click);
+            // 
+            // bt_Scan_Unbag
+            // 
+            this.bt_Scan_Unbag.BackColor = System.Drawing.Color.SkyBlue;
+            this.bt_Scan_Unbag.Location = new System.Drawing.Point(11, 366);
+            this.bt_Scan_Unbag.Name = "bt_Scan_Unbag";
+            this.bt_Scan_Unbag.Size = new System.Drawing.Size(100, 30);
+            this.bt_Scan_Unbag.TabIndex = 16;
+            this.bt_Scan_Unbag.Text = "拆袋扫描[16]";
+            this.bt_Scan_Unbag.Click += new System.EventHandler(this.bt_Scan_Unbag_Click);
+            // 
+            // bt_Scan_Transfer
+            // 
+            this.bt_Scan_Transfer.BackColor = System.Drawing.Color.SkyBlue;
+            this.bt_Scan_Transfer.Location = new System.Drawing.Point(127, 366);
+            this.bt_Scan_Transfer.Name = "bt_Scan_Transfer";
+            this.bt_Scan_Transfer.Size = new System.Drawing.Size(100, 30);
+            this.bt_Scan_Transfer.TabIndex = 17;
+            this.bt_Scan_Transfer.Text = "转单扫描[17]";
+            this.bt_Scan_Transfer.Click += new System.EventHandler(this.bt_Scan_Transfer_Click);
+            // 
+            // bt_Scan_Storage
+            // 
+            this.bt_Scan_Storage.BackColor = System.Drawing.Color.SkyBlue;
+            this.bt_Scan_Storage.Location = new System.Drawing.Point(11, 409);
+            this.bt_Scan_Storage.Name = "bt_Scan_Storage";
+            this.bt_Scan_Storage.Size = new System.Drawing.Size(100, 30);
+            this.bt_Scan_Storage.TabIndex = 18;
+            this.bt_Scan_Storage.Text = "收件入库[18]";
+            this.bt_Scan_Storage.Click += new System.EventHandler(this.bt_Scan_Storage_Click);
+            // 
             // Form_Main
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(96F, 96F);
@@ -190,6 +274,13 @@ namespace LogisticsSmart_PT850
             this.AutoScroll = true;
             this.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(255)))), ((int)(((byte)(255)))), ((int)(((byte)(255)))));
             this.ClientSize = new System.Drawing.Size(238, 295);
+            this.Controls.Add(this.bt_Scan_Storage);
+            this.Controls.Add(this.bt_Scan_Transfer);
+            this.Controls.Add(this.bt_Scan_Unbag);
+            this.Controls.Add(this.bt_Scan_Bag);
+            this.Controls.Add(this.bt_Scan_Unload);
+            this.Controls.Add(this.bt_Scan_Load);
+            this.Controls.Add(this.bt_Scan_Multiple);
             this.Controls.Add(this.bt_Set);
             this.Controls.Add(this.Exit);
             this.Controls.Add(this.bt_Scan_Sign);
@@ -279,6 +370,50 @@ namespace LogisticsSmart_PT850
         private void bt_Scan_RecordSelect_Click(object sender, EventArgs e)
         {
             Form_Query frm = new Form_Query();
+            frm.ShowDialog();
+        }
+
+        private void bt_Scan_Multiple_Click(object sender, EventArgs e)
+        {
+            Form_Scan_YPDJ_Index frm = new Form_Scan_YPDJ_Index();
+            frm.ShowDialog();
+        }
+
+        private void bt_Scan_Load_Click(object sender, EventArgs e)
+        {
+            Form_Scan_YCSH_Index frm = new Form_Scan_YCSH_Index();
+            frm.ShowDialog();
+        }
+
+        private void bt_Scan_Unload_Click(object sender, EventArgs e)
+        {
+            Form_Scan_YCXH_Index frm = new Form_Scan_YCXH_Index();
+            frm.ShowDialog();
+        }
+
+        private void bt_Scan_Bag_Click(object sender, EventArgs e)
+        {
+            Form_Scan_ZD_Index frm = new Form_Scan_ZD_Index();
+            frm.ShowDialog();
+        }
+
+        private void bt_Scan_Unbag_Click(object sender, EventArgs e)
+        {
+            Form_Scan_CD_Index frm = new Form_Scan_CD_Index();
+            frm.ShowDialog();
+        }
+
+        private void bt_Scan_Transfer_Click(object sender, EventArgs e)
+        {
+            Form_Scan_ZHD_Main frm = new Form_Scan_ZHD_Main();
+            frm.ShowDialog();
+        }
+
+        private void bt_Scan_Storage_Click(object sender, EventArgs e)
+        {
+            // The operator takes the parcels in under his own ID and his name from RY.TXT.
+            AppConfig app = new AppConfig();
+            Form_Scan_SJRK_Main frm = new Form_Scan_SJRK_Main { RYCode = Form_Login.UserId, RYName = app.GetUserNameByUserId(Form_Login.UserId) };
             frm.ShowDialog();
         }
 

@@ -20,7 +20,7 @@ namespace LogisticsSmart_PT850
         /// </summary>
         private DataTable BindDataGrid(string FileName, string CodeName)
         {
-            string filePath = @"\Program Files\Data\" + FileName + ".txt";
+            string filePath = @"\Program Files\Data\" + FileName + ".TXT";
             DataTable tb = new DataTable();
             // The first column's header comes from the caller, so the same layout serves every
             // scan type whose file uses this record format.
@@ -139,9 +139,8 @@ namespace LogisticsSmart_PT850
                     dataGrid1.DataSource = BindDataGrid(file, "业务员编号");
                     break;
             }
-            // VisibleRowCount counts only the rows that fit in the grid's visible area, so with a
-            // long file this can show fewer than the records loaded.
-            lb_Count.Text = "条数:" + dataGrid1.VisibleRowCount;
+            // The number of records read, not the rows that fit on the screen.
+            lb_Count.Text = "条数:" + ((DataTable)dataGrid1.DataSource).Rows.Count;
         }
 
         /// <summary>
@@ -149,7 +148,7 @@ namespace LogisticsSmart_PT850
         /// </summary>
         private DataTable BindDataGridZD()
         {
-            string filePath = @"\Program Files\Data\REDOC.txt";
+            string filePath = @"\Program Files\Data\REDOC.TXT";
             DataTable tb = new DataTable();
             tb.Columns.AddRange(new[] { new DataColumn("原单号码", typeof(string)), 
                                         new DataColumn("转单号码", typeof(string)), 
@@ -185,7 +184,7 @@ namespace LogisticsSmart_PT850
         /// </summary>
         private DataTable BindDataGridQS()
         {
-            string filePath = @"\Program Files\Data\POD.txt";
+            string filePath = @"\Program Files\Data\POD.TXT";
             DataTable tb = new DataTable();
             tb.Columns.AddRange(new[] { new DataColumn("扫描人员编号", typeof(string)), 
                                         new DataColumn("扫描单号", typeof(string)), 
@@ -221,7 +220,7 @@ namespace LogisticsSmart_PT850
         /// </summary>
         private DataTable BindDataGridSJRK()
         {
-            string filePath = @"\Program Files\Data\PICKUP.txt";
+            string filePath = @"\Program Files\Data\PICKUP.TXT";
             DataTable tb = new DataTable();
             tb.Columns.AddRange(new[] { new DataColumn("代理编号", typeof(string)), 
                                         new DataColumn("扫描单号", typeof(string)), 
@@ -331,11 +330,9 @@ namespace LogisticsSmart_PT850
                     string[] filedirectory = System.IO.Directory.GetFiles(@"\Program Files\Data\");
                     for (int i = 0; i < filedirectory.Length; i++)
                     {
-                        // Strips the folder and the last four characters, so "\Program
-                        // Files\Data\BAGIN.txt" becomes "BAGIN"; the four dropped characters are
-                        // assumed to be ".txt", and any other extension leaves a name that matches
-                        // no entry in the list.
-                        filedirectory[i] = filedirectory[i].Substring(filedirectory[i].LastIndexOf('\\') + 1, (filedirectory[i].Length - filedirectory[i].LastIndexOf('\\') - 5));
+                        // Strips the folder and the extension, so "\Program Files\Data\BAGIN.TXT"
+                        // becomes "BAGIN".
+                        filedirectory[i] = Path.GetFileNameWithoutExtension(filedirectory[i]);
                     }
                     // Only names that appear both in the fixed list and in the folder get
                     // uploaded, so missing record files are skipped rather than sent as empty.
@@ -350,7 +347,7 @@ namespace LogisticsSmart_PT850
                     {
                         // The return value is ignored in the batch path, so one failed file does
                         // not stop the others and no result message is shown.
-                        appConfig.UploadFile(v_filenames[i] + ".txt");
+                        appConfig.UploadFile(v_filenames[i] + ".TXT");
                         progressBar1.Value = i + 1;
                     }
                     // Marks the batch as done so the single-file upload and its message box
@@ -365,7 +362,7 @@ namespace LogisticsSmart_PT850
                     string[] filedirectory1 = System.IO.Directory.GetFiles(@"\Program Files\Data\");
                     for (int i = 0; i < filedirectory1.Length; i++)
                     {
-                        filedirectory1[i] = filedirectory1[i].Substring(filedirectory1[i].LastIndexOf('\\') + 1, (filedirectory1[i].Length - filedirectory1[i].LastIndexOf('\\') - 5));
+                        filedirectory1[i] = Path.GetFileNameWithoutExtension(filedirectory1[i]);
                     }
                     var v_filenames1 = filelist1.Intersect(filedirectory1).ToList();
                     progressBar1.Visible = true;
@@ -373,7 +370,7 @@ namespace LogisticsSmart_PT850
                     progressBar1.Maximum = v_filenames1.Count;
                     for (int i = 0; i < v_filenames1.Count; i++)
                     {
-                        appConfig.UploadFile(v_filenames1[i] + ".txt");
+                        appConfig.UploadFile(v_filenames1[i] + ".TXT");
                         progressBar1.Value = i + 1;
                     }
                     Is = true;
@@ -387,7 +384,7 @@ namespace LogisticsSmart_PT850
             {
                 // Reached only for a single type; fileStr holds one code here, and the result
                 // decides which message box is shown.
-                if (appConfig.UploadFile(fileStr + ".txt"))
+                if (appConfig.UploadFile(fileStr + ".TXT"))
                 {
                     MessageBox.Show("上传成功!", "提示");
                 }

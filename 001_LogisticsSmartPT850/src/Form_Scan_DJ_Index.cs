@@ -20,7 +20,7 @@ namespace LogisticsSmart_PT850
         {
             cb_Code.DisplayMember = "Name";
             cb_Code.ValueMember = "ID";
-            cb_Code.DataSource = app.BindComboBox("\\Program Files\\Data\\ZD.txt");
+            cb_Code.DataSource = app.BindComboBox("\\Program Files\\Data\\ZD.TXT");
             cb_Code.Focus();
         }
 

@@ -121,7 +121,7 @@ namespace LogisticsSmart_PT850
         {
             this.cb_Code.DisplayMember = "Name";
             this.cb_Code.ValueMember = "ID";
-            this.cb_Code.DataSource = app.BindComboBox("\\Program Files\\Data\\ZD.txt");
+            this.cb_Code.DataSource = app.BindComboBox("\\Program Files\\Data\\ZD.TXT");
             this.cb_Code.Focus();
         }
         #endregion

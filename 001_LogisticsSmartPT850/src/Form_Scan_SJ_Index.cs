@@ -20,7 +20,7 @@ namespace LogisticsSmart_PT850
         {
             cb_Code.DisplayMember = "Name";
             cb_Code.ValueMember = "ID";
-            cb_Code.DataSource = app.BindComboBox("\\Program Files\\Data\\RY.txt");
+            cb_Code.DataSource = app.BindComboBox("\\Program Files\\Data\\RY.TXT");
             cb_Code.Focus();
         }
 

@@ -25,7 +25,7 @@ namespace LogisticsSmart_PT850
             cb_Code.ValueMember = "ID";
             // DisplayMember and ValueMember are set before DataSource so the binding uses them
             // from the start.
-            cb_Code.DataSource = app.BindComboBox(@"\Program Files\Data\ZD.txt");
+            cb_Code.DataSource = app.BindComboBox(@"\Program Files\Data\ZD.TXT");
 
             this.cb_Code.Focus();
         }

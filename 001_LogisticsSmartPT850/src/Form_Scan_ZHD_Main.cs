@@ -114,7 +114,6 @@ namespace LogisticsSmart_PT850
             // 
             // tb_ComeCode
             // 
-            this.tb_ComeCode.Enabled = false;
             this.tb_ComeCode.Location = new System.Drawing.Point(8, 68);
             this.tb_ComeCode.Name = "tb_ComeCode";
             this.tb_ComeCode.Size = new System.Drawing.Size(223, 23);
