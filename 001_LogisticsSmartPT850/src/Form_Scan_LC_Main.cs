@@ -208,7 +208,7 @@ namespace LogisticsSmart_PT850
              * 08LC + 时间 + 单号 + 员工 + 件数
              *
                 2. 留仓类型  08LC  左对齐  PadRight(16)
-                3. 时间  yyyyMMddhhmmss  20150609111623
+                3. 时间  yyyyMMddHHmmss  20150609111623
                 4. 单号  28600747  PadRight(16)
                 5. 员工  PadRight(9)
                 6. 留仓件数 开始1     3           PadRight(5)

@@ -18,8 +18,8 @@ static void *watch_key(void *unused)
     device_path("key", path, sizeof path);
     while (watching)
     {
-        /* A key is pressed once: its file is taken away as it is read. */
-        if (device_read("key", key, sizeof key) && remove(path) == 0 && atoi(key) == hotkey_vkey)
+        /* A key is pressed once: its file is taken away as it is read, once it has been written. */
+        if (device_read("key", key, sizeof key) && key[0] && remove(path) == 0 && atoi(key) == hotkey_vkey)
             hotkey_window(WM_HOTKEY, hotkey_id, 0);
         usleep(50000);
     }

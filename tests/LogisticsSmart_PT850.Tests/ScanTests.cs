@@ -1,0 +1,107 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using Xunit;
+
+namespace LogisticsSmart_PT850.Tests
+{
+    public class ScanTests : Screens
+    {
+        /// <summary>
+        /// Each job from its menu button: the entry screen where it has one, a typed waybill
+        /// saved on the scan screen in its file's layout at the time of saving, and the record read
+        /// back by 查询 for its type.
+        /// </summary>
+        [Theory]
+        [InlineData("bt_Scan_Receive_Click", "Form_Scan_SJ_Index", "cb_Code", "张", "Form_Scan_SJ_Main", "tb_Code=WB100", "SJ.TXT", @"^01001 {11}(?<t>\d{14})  WB100 {11}ADMIN {4}1 {4}$", "收件扫描")]
+        [InlineData("bt_Scan_Outgoing_Click", "Form_Scan_FJ_Index", "cb_Code", "北京", "Form_Scan_FJ_Main", "tb_Code=WB100", "FJ.TXT", @"^02100 {11}(?<t>\d{14})  WB100 {11}ADMIN {4}1 {4}$", "发件扫描")]
+        [InlineData("bt_Scan_Arrive_Click", "Form_Scan_DJ_Index", "cb_Code", "上海", "Form_Scan_DJ_Main", "tb_Code=WB100", "DJ.TXT", @"^03200 {11}(?<t>\d{14})  WB100 {11}ADMIN {4}1 {4}$", "到件扫描")]
+        [InlineData("bt_Scan_Send_Click", "Form_Scan_PJ_Index", "cb_Code", "001", "Form_Scan_PJ_Main", "tb_Code=WB100", "PJ.TXT", @"^04001 {11}(?<t>\d{14})  WB100 {11}ADMIN {4}1 {4}$", "派件扫描")]
+        [InlineData("bt_Scan_Puzzle_Click", null, null, null, "Form_Scan_WT_Main", "tb_Code=WB100", "YN.TXT", @"^07YN {12}(?<t>\d{14})  WB100 {11}ADMIN {4}1 {4}$", "问题件扫描")]
+        [InlineData("bt_Scan_Stay_Click", null, null, null, "Form_Scan_LC_Main", "tb_Code=WB100|tb_Count=3", "LC.TXT", @"^08LC {12}(?<t>\d{14})  WB100 {11}ADMIN {4}3 {4}$", "留仓件扫描")]
+        [InlineData("bt_Scan_Outgoing_Sure_Click", "Form_Scan_FQ_Index", "cb_Code", "100", "Form_Scan_FQ_Main", "tb_Code=WB100", "FJQR.TXT", @"^12100 {11}(?<t>\d{14})  WB100 {11}ADMIN {4}1 {4}$", "发件确认扫描")]
+        [InlineData("bt_Scan_Arrive_Sure_Click", "Form_Scan_DQ_Index", "cb_Code", "上海", "Form_Scan_DQ_Main", "tb_Code=WB100", "DJQR.TXT", @"^11200 {11}(?<t>\d{14})  WB100 {11}ADMIN {4}1 {4}$", "到件确认扫描")]
+        [InlineData("bt_Scan_Sign_Click", null, null, null, "Form_Scan_QS_Main", "tb_Status=QS|tb_Code=WB100", "POD.TXT", @"^ADMIN {4}WB100 {11}QS  (?<t>\d{14})$", "单号签收")]
+        [InlineData("bt_Scan_Multiple_Click", "Form_Scan_YPDJ_Index", "tb_Code", "P100", "Form_Scan_YPDJ_Main", "tb_Code=WB100", "YPDJ.TXT", @"^10P100 {10}(?<t>\d{14})  WB100 {11}ADMIN {4}1 {4}$", "一票多件扫描")]
+        [InlineData("bt_Scan_Load_Click", "Form_Scan_YCSH_Index", "cb_Code", "100", "Form_Scan_YCSH_Main", "tb_Code=WB100", "FILEFJ1.TXT", @"^13100 {11}(?<t>\d{14})  WB100 {11}ADMIN {4}1 {4}$", "押车员上货")]
+        [InlineData("bt_Scan_Unload_Click", "Form_Scan_YCXH_Index", "cb_Code", "200", "Form_Scan_YCXH_Main", "tb_Code=WB100", "FILEFJ2.TXT", @"^13200 {11}(?<t>\d{14})  WB100 {11}ADMIN {4}1 {4}$", "押车员下货")]
+        [InlineData("bt_Scan_Bag_Click", "Form_Scan_ZD_Index", "tb_Code", "B100", "Form_Scan_ZD_Main", "tb_Code=WB100", "BAGIN.TXT", @"^05B100 {10}(?<t>\d{14})  WB100 {11}ADMIN {4}1 {4}$", "装袋扫描")]
+        [InlineData("bt_Scan_Unbag_Click", "Form_Scan_CD_Index", "tb_Code", "B100", "Form_Scan_CD_Main", "tb_Code=WB100", "BAGOUT.TXT", @"^06B100 {10}(?<t>\d{14})  WB100 {11}ADMIN {4}1 {4}$", "拆袋扫描")]
+        [InlineData("bt_Scan_Transfer_Click", null, null, null, "Form_Scan_ZHD_Main", "tb_ComeCode=WB100|tb_GoCode=WB200", "REDOC.TXT", @"^15WB100 {20}WB200 {20}(?<t>\d{14})ADMIN {4}$", "转单扫描")]
+        [InlineData("bt_Scan_Storage_Click", null, null, null, "Form_Scan_SJRK_Main", "tb_PointCode=900|tb_Code=WB100", "PICKUP.TXT", @"^16ADMIN {9}WB100 {11}1 {22}900 {7}(?<t>\d{14})ADMIN {4}$", "收件入库")]
+        public void EachScreenOfTheMenuSavesATypedWaybill(string button, string entry, string entryBox, string entryValue, string screen, string typed, string file, string layout, string type)
+        {
+            Form_Main menu = Ui.LogIn();
+            Form form = Ui.OpenScreen(menu, button, entry, entryBox, entryValue, screen);
+            foreach (string box in typed.Split('|'))
+                Ui.Type(form, box.Split('=')[0], box.Split('=')[1]);
+            Ui.Call(form, "bt_Save_Click");
+            string record = Assert.Single(Ui.Lines(file));
+            Assert.Matches(layout, record);
+            Assert.InRange(DateTime.ParseExact(Regex.Match(record, layout).Groups["t"].Value, "yyyyMMddHHmmss", null), DateTime.Now.AddMinutes(-2), DateTime.Now);
+
+            Ui.CloseAll(menu);
+            Form query = Ui.Open(menu, "bt_Scan_RecordSelect_Click", "Form_Query");
+            Ui.Type(query, "cb_Type", type);
+            Ui.Call(query, "bt_Select_Click");
+            DataTable rows = Ui.Run(() => (DataTable)Ui.Get<DataGrid>(query, "dataGrid1").DataSource);
+            Assert.Equal("WB100", Assert.Single(rows.Select()).ItemArray[type == "转单扫描" ? 0 : type == "单号签收" || type == "收件入库" ? 1 : 2]);
+            Assert.Equal("条数:1", Ui.Run(() => Ui.Get<Label>(query, "lb_Count").Text));
+        }
+    
+        [Fact]
+        public void ARepeatedWaybillIsRefusedWithTheErrorSoundUnless件数累加IsOn()
+        {
+            Form_Main menu = Ui.LogIn();
+            Form sj = Ui.OpenScreen(menu, "bt_Scan_Receive_Click", "Form_Scan_SJ_Index", "cb_Code", "001", "Form_Scan_SJ_Main");
+            Ui.Type(sj, "tb_Code", "WB100");
+            Ui.Call(sj, "bt_Save_Click");
+            Ui.Type(sj, "tb_Code", "WB100");
+            string printed = Ui.Stderr(_ => Ui.Call(sj, "bt_Save_Click"));
+            Assert.Contains(@"play sound \Program Files\LogisticsSmart_PT850\ScanError.wav", printed);
+            Assert.Single(Ui.Lines("SJ.TXT"));
+
+            Ui.CloseAll(menu);
+            Ui.Settings(menu, true, false);
+            sj = Ui.OpenScreen(menu, "bt_Scan_Receive_Click", "Form_Scan_SJ_Index", "cb_Code", "001", "Form_Scan_SJ_Main");
+            Ui.Type(sj, "tb_Code", "WB100");
+            Ui.Call(sj, "bt_Save_Click");
+            Assert.Equal(2, Ui.Lines("SJ.TXT").Length);
+            Assert.Equal("已采集：2", Ui.Run(() => Ui.Get<Label>(sj, "lb_Sum").Text));
+        }
+
+        /// <summary>The label in front of the laser, read with the trigger on the screen in front.</summary>
+        [Fact]
+        public void ALabelReadWithTheTriggerIsSaved()
+        {
+            Form_Main menu = Ui.LogIn();
+            Ui.OpenScreen(menu, "bt_Scan_Receive_Click", "Form_Scan_SJ_Index", "cb_Code", "001", "Form_Scan_SJ_Main");
+            Ui.WaitForm("Form_Scan_SJ_Main", true);
+            File.WriteAllText(Path.Combine(Ui.Device, "label"), "WB-TRIGGER\n");
+            Ui.Trigger();
+            Ui.Until(() => Ui.Lines("SJ.TXT").Length == 1, "the record read");
+            Assert.Matches(@"^01001 {11}\d{14}  WB-TRIGGER {6}ADMIN {4}1 {4}$", Ui.Lines("SJ.TXT")[0]);
+        }
+
+        [Fact]
+        public void TheHotKeyCyclesTheInputMethod()
+        {
+            Ui.ShowLogin();
+            string key = Path.Combine(Ui.Device, "key");
+            Func<string, string[]> chosen = printed => Regex.Matches(printed, "input method (.+)").Cast<Match>().Select(m => m.Groups[1].Value).ToArray();
+            string[] asked = chosen(Ui.Stderr(printed =>
+            {
+                foreach (int count in new[] { 2, 4, 5 })
+                {
+                    File.WriteAllText(key, "180");
+                    Ui.Until(() => chosen(printed()).Length == count, "press " + count + " after " + printed());
+                }
+            }));
+            Assert.Equal(new[] { "number", "index 0", "number", "index 3", "number" }, asked);
+        }
+    }
+}
