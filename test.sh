@@ -4,7 +4,7 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 need=()
-for tool in mono:mono-devel xvfb-run:xvfb openbox:openbox xdotool:xdotool xwininfo:x11-utils gcc:gcc; do
+for tool in mono:mono-devel xvfb-run:xvfb xauth:xauth openbox:openbox xdotool:xdotool xwininfo:x11-utils gcc:gcc; do
   command -v "${tool%%:*}" >/dev/null || need+=("${tool#*:}")
 done
 [ -e /usr/lib/mono/4.5/System.Windows.Forms.dll ] || need+=(libmono-system-windows-forms4.0-cil)
@@ -13,7 +13,8 @@ if [ ${#need[@]} -gt 0 ]; then
   DEBIAN_FRONTEND=noninteractive apt-get install -y -q "${need[@]}"
 fi
 dotnet build tests/LogisticsSmart_PT850.Tests -v q -nologo
-runner=$(ls -d ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472)/xunit.console.exe
+packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
+runner=${packages%/}/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe
 export MONO_IOMAP=all PT850_DEVICE=${PT850_DEVICE:-/tmp/pt850-device}
 set +e
 xvfb-run -a -s "-screen 0 640x480x24" bash -c '
