@@ -24,7 +24,6 @@ namespace LogisticsSmart_PT850
         /// </summary>
         private System.ComponentModel.Container components = null;
         private Scanner1D scanner1d;
-        private AppConfig app = new AppConfig();
         private string path = "\\Program Files\\Data\\POD.TXT";
         private int sum = 0;
         public Form_Scan_QS_Main()
