@@ -46,6 +46,16 @@ namespace LogisticsSmart_PT850.Tests
         }
 
         [Fact]
+        public void AQueryCountsEveryRecordReadNotTheRowsOnTheScreen()
+        {
+            File.WriteAllText(Ui.Data + "SJ.TXT", string.Concat(Enumerable.Repeat(Record, 30)));
+            Form query = Ui.Open(Ui.LogIn(), "bt_Scan_RecordSelect_Click", "Form_Query");
+            Ui.Type(query, "cb_Type", "收件扫描");
+            Ui.Call(query, "bt_Select_Click");
+            Assert.Equal("条数:30", Ui.Run(() => Ui.Get<Label>(query, "lb_Count").Text));
+        }
+
+        [Fact]
         public void UploadingATypeSendsItsFileAndDeletesItOnlyWith上传删除()
         {
             Form_Main menu = Ui.LogIn();

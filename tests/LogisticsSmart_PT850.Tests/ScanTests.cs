@@ -54,6 +54,20 @@ namespace LogisticsSmart_PT850.Tests
         }
     
         [Fact]
+        public void AnEntryScreenRefusesACourierOrStationNotInItsList()
+        {
+            Form_Main menu = Ui.LogIn();
+            foreach (string[] entry in new[] { new[] { "bt_Scan_Send_Click", "Form_Scan_PJ_Index", "该业务员不存在!" }, new[] { "bt_Scan_Arrive_Sure_Click", "Form_Scan_DQ_Index", "该网点不存在!" } })
+            {
+                Form form = Ui.Open(menu, entry[0], entry[1]);
+                Ui.Type(form, "cb_Code", "999");
+                Ui.Post(form, "bt_Save_Click");
+                Assert.Equal(entry[2], Ui.Answer());
+                Ui.CloseAll(menu);
+            }
+        }
+
+        [Fact]
         public void ARepeatedWaybillIsRefusedWithTheErrorSoundUnless件数累加IsOn()
         {
             Form_Main menu = Ui.LogIn();
