@@ -240,10 +240,10 @@ namespace LogisticsSmart_PT850
         {
             // Every getter and setter reloads from disk first, so this instance never holds stale
             // settings. A missing file is recreated from the template below, with every value
-            // empty.
+            // empty but the two options, which read False as Form_Set saves them.
             if (!File.Exists(xmlpath))
             {
-                xml.LoadXml("<?xml version=\"1.0\" encoding=\"utf-8\" ?><configuration> <appSettings><add key=\"IP\" value=\"\"/><add key=\"Port\" value=\"\"/><add key=\"Service\" value=\"\"/><add key=\"Download\" value=\"\"/><add key=\"Title\" value=\"\"/><add key=\"Cumulative\" value=\"\"/><add key=\"UploadDelete\" value=\"\"/> </appSettings></configuration>");
+                xml.LoadXml("<?xml version=\"1.0\" encoding=\"utf-8\" ?><configuration> <appSettings><add key=\"IP\" value=\"\"/><add key=\"Port\" value=\"\"/><add key=\"Service\" value=\"\"/><add key=\"Download\" value=\"\"/><add key=\"Title\" value=\"\"/><add key=\"Cumulative\" value=\"False\"/><add key=\"UploadDelete\" value=\"False\"/> </appSettings></configuration>");
                 xml.Save(xmlpath);
             }
             xml.Load(xmlpath);
@@ -254,8 +254,9 @@ namespace LogisticsSmart_PT850
         /// 检查本地档中是否已存在条码
         /// </summary>
         /// <param name="Code">条码</param>
+        /// <param name="index">条码在每行中的位置</param>
         /// <returns></returns>
-        public bool Exist(string Path, string Code)
+        public bool Exist(string Path, string Code, int index = 32)
         {
             if (File.Exists(Path))
             {
@@ -264,9 +265,10 @@ namespace LogisticsSmart_PT850
                     string str = "";
                     while ((str = sReader.ReadLine()) != null)
                     {
-                        // The waybill is compared at offset 32, width 16, trimmed on both sides.
-                        // Every line must be at least 48 characters long or Substring throws.
-                        if (Code.Trim() == str.Substring(32, 16).Trim())
+                        // The waybill is compared at offset index (32 in the scan screens' layout),
+                        // width 16, trimmed on both sides. Every line must reach index + 16 or
+                        // Substring throws.
+                        if (Code.Trim() == str.Substring(index, 16).Trim())
                         {
                             // An error sound plays on the first match, before returning true.
                             SysUI.D300SysUI_PlaySound(@"\Program Files\LogisticsSmart_PT850\ScanError.wav");
@@ -321,7 +323,8 @@ namespace LogisticsSmart_PT850
         /// </summary>
         /// <param name="path">本底数据路径</param>
         /// <param name="data">数据</param>
-        public int Data_Add(string path, string data)
+        /// <param name="index">条码在数据中的位置</param>
+        public int Data_Add(string path, string data, int index = 32)
         {
             int intReturn = 0;
             // Settings are re-read on every call, so a change to Cumulative takes effect on the
@@ -330,7 +333,7 @@ namespace LogisticsSmart_PT850
             string[] appconfig = app.GetAppSettings();
             // A duplicate waybill is rejected only when Cumulative is false. With Cumulative true,
             // repeat scans append extra lines and add to the totals.
-            if (Exist(path, data.Substring(32, 16)) && !bool.Parse(appconfig[2]))
+            if (Exist(path, data.Substring(index, 16), index) && !bool.Parse(appconfig[2]))
             {
                 return intReturn;
             }

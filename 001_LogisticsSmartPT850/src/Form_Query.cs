@@ -259,6 +259,9 @@ namespace LogisticsSmart_PT850
         {
             // The grid is still unbound at this point, so this shows the count of the empty grid.
             this.lb_Count.Text = "条数:" + dataGrid1.VisibleRowCount;
+            // Under Mono an unbound DataGrid throws in OnLeave after a click into it, so it shows
+            // an empty table of its own until the first query.
+            dataGrid1.DataSource = new DataTable();
             this.cb_Type.Focus();
             // Index 0 is "上传全部文件", so pressing upload before choosing a type uploads every file.
             this.cb_Type.SelectedIndex = 0;
@@ -405,9 +408,6 @@ namespace LogisticsSmart_PT850
             }
             if (e.KeyChar == 13)
             {
-                // Raised before the query so the scanner side sees a scan in progress; this form
-                // never clears it.
-                Scanner1D.IsScan = true;
                 // The handler does not use its arguments, so nulls are passed.
                 this.bt_Select_Click(null,null);
             }

@@ -99,6 +99,7 @@ namespace LogisticsSmart_PT850
         {
             if (string.IsNullOrEmpty(tb_Code.Text))
             {
+                Scanner1D.IsScan = false;
                 return;
             }
 

@@ -111,7 +111,7 @@ namespace LogisticsSmart_PT850
             // IsScan is a static flag on Scanner1D, shared by every form. Manual input is saved
             // only after Enter or Save sets it.
             if (string.IsNullOrEmpty(tb_Code.Text))
-                return;
+                { Scanner1D.IsScan = false; return; }
             if (!Scanner1D.IsScan)
                 return;
 

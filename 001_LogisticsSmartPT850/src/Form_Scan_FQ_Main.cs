@@ -111,7 +111,7 @@ namespace LogisticsSmart_PT850
             // Runs for every text change, including each keystroke, but only writes a record when
             // the scan flag is set, so typing alone never saves a line.
             if (string.IsNullOrEmpty(tb_Code.Text) || !Scanner1D.IsScan)
-                return;
+                { Scanner1D.IsScan = false; return; }
 
             //网点编码14位长度，向右补齐空格
             //itemID=12 + 网点编号 + 日期【yyyyMMddHHmmss + 2个空格】 + 单号16 + 工号 + 数量

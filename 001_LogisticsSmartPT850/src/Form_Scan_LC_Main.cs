@@ -202,7 +202,7 @@ namespace LogisticsSmart_PT850
         {
             // Only the code is required. An empty quantity writes a blank count field.
             if (string.IsNullOrEmpty(this.tb_Code.Text) || !Scanner1D.IsScan)
-                return;
+                { Scanner1D.IsScan = false; return; }
 
             /* 1.扫描类型文件  08  留仓扫描
              * 08LC + 时间 + 单号 + 员工 + 件数

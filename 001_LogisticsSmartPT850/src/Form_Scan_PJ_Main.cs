@@ -109,7 +109,7 @@ namespace LogisticsSmart_PT850
             // Typing alone never saves. A line is written only after Enter or Save sets the scan
             // flag.
             if (string.IsNullOrEmpty(tb_Code.Text) || !Scanner1D.IsScan)
-                return;
+                { Scanner1D.IsScan = false; return; }
             //业务员编码14位长度，向右补齐空格
             //itemID=04 + 业务员编号 + 日期【yyyyMMddHHmmss + 2个空格】 + 单号16 + 工号 + 数量
             string content = "04" + RYCode.PadRight(14) + System.DateTime.Now.ToString("yyyyMMddHHmmss") + "  " + tb_Code.Text.PadRight(16) + Form_Login.UserId.PadRight(9) + tb_Count.Text.PadRight(5);

@@ -219,6 +219,8 @@ namespace LogisticsSmart_PT850
                 tb_Code.Focus();
                 tb_Code.Text = string.Empty;
             }
+            else
+                Scanner1D.IsScan = false;
         }
     }
 }

@@ -105,7 +105,7 @@ namespace LogisticsSmart_PT850
         {
             // TextChanged fires on each keystroke and on the clear below; nothing is written until
             // Enter or Save sets IsScan.
-            if (string.IsNullOrEmpty(tb_Code.Text) || !Scanner1D.IsScan) return;
+            if (string.IsNullOrEmpty(tb_Code.Text) || !Scanner1D.IsScan) { Scanner1D.IsScan = false; return; }
 
             //消息码 + 人员代码 + 当前时间 + 提单号 + 操作员代码+ 数量
             //  2      14          14         16        9          5

@@ -193,6 +193,7 @@ namespace LogisticsSmart_PT850
             {
                 // Typed characters fire TextChanged too. With IsScan false they are not saved one
                 // keystroke at a time, and the record is written only on Enter or Save.
+                Scanner1D.IsScan = false;
                 return;
             }
             // Fixed-width record that the readers slice by offset: "13" at 0–1, site code at 2–15,

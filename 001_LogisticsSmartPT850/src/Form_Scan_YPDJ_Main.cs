@@ -100,6 +100,7 @@ namespace LogisticsSmart_PT850
         {
             if (string.IsNullOrEmpty(tb_Code.Text))
             {
+                Scanner1D.IsScan = false;
                 return;
             }
             // In this form only Enter and Save set IsScan, so a TextChanged from typing returns

@@ -107,7 +107,7 @@ namespace LogisticsSmart_PT850
         private void tb_Code_TextChanged(object sender, EventArgs e)
         {
             if (string.IsNullOrEmpty(tb_Code.Text))
-                return;
+                { Scanner1D.IsScan = false; return; }
             // IsScan is static on Scanner1D, so it is shared with every form. Typed text reaches
             // this point only after Enter or Save sets it to true.
             if (!Scanner1D.IsScan)

@@ -249,7 +249,7 @@ namespace LogisticsSmart_PT850
             // TextChanged fires on every edit. The IsScan gate keeps a filled box from writing
             // until Enter or Save sets it.
             if (string.IsNullOrEmpty(this.tb_ComeCode.Text) || string.IsNullOrEmpty(this.tb_GoCode.Text) || !Scanner1D.IsScan)
-                return;
+                { Scanner1D.IsScan = false; return; }
 
             /* 1.扫描类型文件  15  转单扫描
              *     15 2015040542  28600747  20150609111623
@@ -265,8 +265,8 @@ namespace LogisticsSmart_PT850
 
             // A record is 2+25+25+14+9 = 75 characters when the fields fit. PadRight never cuts,
             // so a code over 25 characters shifts every later field. The total rises only when
-            // Data_Add returns more than 0.
-            if (this.app.Data_Add(path, Data) > 0)
+            // Data_Add returns more than 0; a repeat is told by the original waybill at 2.
+            if (this.app.Data_Add(path, Data, 2) > 0)
             {
 
                 this.lb_Sum.Text = "已采集：" + (++this.sum);

@@ -63,7 +63,7 @@ namespace LogisticsSmart_PT850
                         this.bt_Back.BackColor = System.Drawing.Color.SkyBlue;
                         this.bt_Back.Location = new System.Drawing.Point(9, 255);
                         this.bt_Back.Name = "bt_Back";
-                        this.bt_Back.Size = new System.Drawing.Size(78, 20);
+                        this.bt_Back.Size = new System.Drawing.Size(78, 25);
                         this.bt_Back.TabIndex = 19;
                         this.bt_Back.Text = "返回[ESC]";
                         this.bt_Back.Click += new System.EventHandler(this.bt_Back_Click);
@@ -73,7 +73,7 @@ namespace LogisticsSmart_PT850
                         this.bt_Save.BackColor = System.Drawing.Color.SkyBlue;
                         this.bt_Save.Location = new System.Drawing.Point(152, 255);
                         this.bt_Save.Name = "bt_Save";
-                        this.bt_Save.Size = new System.Drawing.Size(78, 20);
+                        this.bt_Save.Size = new System.Drawing.Size(78, 25);
                         this.bt_Save.TabIndex = 20;
                         this.bt_Save.Text = "保存[ENT]";
                         this.bt_Save.Click += new System.EventHandler(this.bt_Save_Click);
@@ -209,7 +209,7 @@ namespace LogisticsSmart_PT850
                         this.bt_Download.BackColor = System.Drawing.Color.SkyBlue;
                         this.bt_Download.Location = new System.Drawing.Point(181, 163);
                         this.bt_Download.Name = "bt_Download";
-                        this.bt_Download.Size = new System.Drawing.Size(49, 20);
+                        this.bt_Download.Size = new System.Drawing.Size(49, 25);
                         this.bt_Download.TabIndex = 20;
                         this.bt_Download.Text = "下载";
                         this.bt_Download.Click += new System.EventHandler(this.bt_Download_Click);

@@ -108,7 +108,7 @@ namespace LogisticsSmart_PT850
             // Scanner1D.IsScan gates saving: only Enter or the Save button set it to true before
             // calling this handler, so keystrokes typed into tb_Code do not each append a record.
             // The handler resets it to false afterwards.
-            if (string.IsNullOrEmpty(tb_Code.Text) || !Scanner1D.IsScan) return;
+            if (string.IsNullOrEmpty(tb_Code.Text) || !Scanner1D.IsScan) { Scanner1D.IsScan = false; return; }
             ////增加到数据文件里面
             string str = "13" + ZDCode.PadRight(14)
                             + DateTime.Now.ToString("yyyyMMddHHmmss") + "  "
@@ -399,7 +399,7 @@ namespace LogisticsSmart_PT850
 
         private void tb_Code_TextChanged(object sender, EventArgs e)
         {
-            if (string.IsNullOrEmpty(tb_Code.Text) || !Scanner1D.IsScan) return;
+            if (string.IsNullOrEmpty(tb_Code.Text) || !Scanner1D.IsScan) { Scanner1D.IsScan = false; return; }
             ////增加到数据文件里面
             string str = "16" + RYCode.PadRight(14)
                                         + tb_Code.Text.PadRight(16)
@@ -410,8 +410,8 @@ namespace LogisticsSmart_PT850
                                         + DateTime.Now.ToString("yyyyMMddHHmmss")
                                         + Form_Login.UserId.PadRight(9);
             // The result of Data_Add is not checked, so the form is reset even if the write
-            // failed.
-            app.Data_Add(path, str);
+            // failed. The waybill sits at 16 in this layout.
+            app.Data_Add(path, str, 16);
             Scanner1D.IsScan = false;
             tb_Count.Text = "1";
             // After a save, focus moves to the destination field and the waybill is cleared.

@@ -28,7 +28,8 @@ namespace LogisticsSmart_PT850
 
         /// <summary>
         /// IsScan is set only when a listener exists, so a read with no subscribers leaves the flag
-        /// unchanged.
+        /// unchanged. It is lowered once the listeners have run, so a read that saved nothing
+        /// leaves no save pending for the next typed key.
         /// </summary>
         void OnScaned(ScannerMsg.BARCODE decodeMsg)
         {
@@ -36,6 +37,7 @@ namespace LogisticsSmart_PT850
             {
                 IsScan = true;
                 s(decodeMsg);
+                IsScan = false;
             }
         }
 

@@ -56,6 +56,18 @@ namespace LogisticsSmart_PT850.Tests
         }
 
         [Fact]
+        public void AClickIntoTheEmptyGridBeforeTheFirstQueryLeavesTheScreenWorking()
+        {
+            File.WriteAllText(Ui.Data + "SJ.TXT", Record);
+            Form query = Ui.Open(Ui.LogIn(), "bt_Scan_RecordSelect_Click", "Form_Query");
+            Ui.Run(() => Ui.Get<DataGrid>(query, "dataGrid1").Focus());
+            Ui.Run(() => Ui.Get<ComboBox>(query, "cb_Type").Focus());
+            Ui.Type(query, "cb_Type", "收件扫描");
+            Ui.Call(query, "bt_Select_Click");
+            Assert.Equal("条数:1", Ui.Run(() => Ui.Get<Label>(query, "lb_Count").Text));
+        }
+
+        [Fact]
         public void UploadingATypeSendsItsFileAndDeletesItOnlyWith上传删除()
         {
             Form_Main menu = Ui.LogIn();

@@ -88,6 +88,68 @@ namespace LogisticsSmart_PT850.Tests
             Assert.Equal("已采集：2", Ui.Run(() => Ui.Get<Label>(sj, "lb_Sum").Text));
         }
 
+        /// <summary>On a device whose settings were never saved, 件数累加 is off.</summary>
+        [Fact]
+        public void ARepeatedWaybillOnAFreshSettingsFileIsRefused()
+        {
+            File.Delete("/Program Files/LogisticsSmart_PT850/AppConfig.xml");
+            Form wt = Ui.Open(Ui.LogIn(), "bt_Scan_Puzzle_Click", "Form_Scan_WT_Main");
+            foreach (string waybill in new[] { "WB100", "WB100" })
+            {
+                Ui.Type(wt, "tb_Code", waybill);
+                Ui.Call(wt, "bt_Save_Click");
+            }
+            Assert.Single(Ui.Lines("YN.TXT"));
+            Assert.True(Ui.Run(() => wt.Visible));
+        }
+
+        /// <summary>PICKUP.TXT holds the waybill at 16, where the scan screens' layout has the date.</summary>
+        [Fact]
+        public void 收件入库TellsARepeatByItsWaybill()
+        {
+            Form rk = Ui.Open(Ui.LogIn(), "bt_Scan_Storage_Click", "Form_Scan_SJRK_Main");
+            foreach (string waybill in new[] { "WB100", "WB200", "WB100" })
+            {
+                Ui.Type(rk, "tb_Code", waybill);
+                Ui.Call(rk, "bt_Save_Click");
+            }
+            Assert.Equal(new[] { "WB100", "WB200" }, Ui.Lines("PICKUP.TXT").Select(l => l.Substring(16, 16).Trim()));
+        }
+
+        /// <summary>
+        /// A waybill typed key by key is one record, saved on Enter, after an action that saved
+        /// nothing: Enter in 查询/上传, a read on an entry screen, Enter on an empty box.
+        /// </summary>
+        [Fact]
+        public void AWaybillTypedAfterAnActionThatSavedNothingIsOneRecord()
+        {
+            Form_Main menu = Ui.LogIn();
+            Form query = Ui.Open(menu, "bt_Scan_RecordSelect_Click", "Form_Query");
+            Ui.Call(query, "cb_Type_KeyPress", null, new KeyPressEventArgs('\r'));
+            Ui.Call(query, "cb_Type_KeyPress", null, new KeyPressEventArgs((char)27));
+            Form wt = Ui.Open(menu, "bt_Scan_Puzzle_Click", "Form_Scan_WT_Main");
+            TypeAndEnter(wt, "YX-1");
+            Ui.Call(wt, "tb_Count_KeyPress", null, new KeyPressEventArgs((char)27));
+
+            Form index = Ui.Open(menu, "bt_Scan_Receive_Click", "Form_Scan_SJ_Index");
+            File.WriteAllText(Path.Combine(Ui.Device, "label"), "001\n");
+            Ui.Trigger();
+            Ui.Until(() => Ui.Run(() => Ui.Get<ComboBox>(index, "cb_Code").Text) == "001", "the courier read");
+            Form sj = Ui.Open(index, "bt_Save_Click", "Form_Scan_SJ_Main");
+            TypeAndEnter(sj, "SF90001");
+            TypeAndEnter(sj, "");
+            TypeAndEnter(sj, "SF90002");
+            Assert.Equal(new[] { "YX-1" }, Ui.Lines("YN.TXT").Select(l => l.Substring(32, 16).Trim()));
+            Assert.Equal(new[] { "SF90001", "SF90002" }, Ui.Lines("SJ.TXT").Select(l => l.Substring(32, 16).Trim()));
+        }
+
+        static void TypeAndEnter(Form form, string waybill)
+        {
+            for (int i = 1; i <= waybill.Length; i++)
+                Ui.Type(form, "tb_Code", waybill.Substring(0, i));
+            Ui.Call(form, "tb_Count_KeyPress", null, new KeyPressEventArgs('\r'));
+        }
+
         /// <summary>The label in front of the laser, read with the trigger on the screen in front.</summary>
         [Fact]
         public void ALabelReadWithTheTriggerIsSaved()

@@ -233,7 +233,6 @@ namespace LogisticsSmart_PT850.Tests
                 Until(() => !Run(() => top.Visible), "closing " + top.Name);
                 Run(() => top.Dispose());
             }
-            Scanner1D.IsScan = false;
         }
 
         public static string[] Lines(string file)
