@@ -260,8 +260,8 @@ namespace LogisticsSmart_PT850
             // The grid is still unbound at this point, so this shows the count of the empty grid.
             this.lb_Count.Text = "条数:" + dataGrid1.VisibleRowCount;
             // Under Mono an unbound DataGrid throws in OnLeave after a click into it, so it shows
-            // an empty table of its own until the first query.
-            dataGrid1.DataSource = new DataTable();
+            // an empty table of its own, without a new-row line, until the first query.
+            dataGrid1.DataSource = new DataView(new DataTable()) { AllowNew = false };
             this.cb_Type.Focus();
             // Index 0 is "上传全部文件", so pressing upload before choosing a type uploads every file.
             this.cb_Type.SelectedIndex = 0;
