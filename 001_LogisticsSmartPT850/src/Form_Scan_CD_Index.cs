@@ -46,8 +46,8 @@ namespace LogisticsSmart_PT850
 
         private void Form_Scan_CD_Index_Activated(object sender, System.EventArgs e)
         {
-            // Showing the modal dialog deactivates this form and detaches the scanner. It is
-            // attached again when the dialog closes.
+            // bt_Save_Click detaches the scanner while its modal dialog is open and attaches it
+            // again when the dialog closes.
             scanner1d.OnScanedEvent += new Scanner1D.ScannerEvent(scanner1d_OnScanedEvent);
             scanner1d.EnableScanner(true);
         }
@@ -69,7 +69,9 @@ namespace LogisticsSmart_PT850
             // The text is passed as it stands, even when empty, and the box is not cleared
             // afterwards.
             f.CDCode = tb_Code.Text;
+            Form_Scan_CD_Index_Deactivate(null, null);
             f.ShowDialog();
+            Form_Scan_CD_Index_Activated(null, null);
         }
 
         private void tb_Code_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)

@@ -65,7 +65,9 @@ namespace LogisticsSmart_PT850
 
             Form_Scan_DJ_Main form_sjmain = new Form_Scan_DJ_Main{ ZDCode = cb_Code.SelectedValue.ToString(), ZDName = cb_Code.Text};
 
+            Form_Scan_DJ_Index_Deactivate(null, null);
             form_sjmain.ShowDialog();
+            Form_Scan_DJ_Index_Activated(null, null);
         }
 
         private void cb_Code_KeyPress(object sender, KeyPressEventArgs e)

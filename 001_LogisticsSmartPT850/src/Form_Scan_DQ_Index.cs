@@ -183,7 +183,9 @@ namespace LogisticsSmart_PT850
             Form_Scan_DQ_Main frm = new Form_Scan_DQ_Main();
             frm.ZDCode = cb_Code.SelectedValue.ToString();
             frm.ZDName = cb_Code.Text;
+            Form_Scan_DQ_Index_Deactivate(null, null);
             frm.ShowDialog();
+            Form_Scan_DQ_Index_Activated(null, null);
 
         }
         #endregion

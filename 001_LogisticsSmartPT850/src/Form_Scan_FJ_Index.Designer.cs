@@ -67,7 +67,7 @@ namespace LogisticsSmart_PT850
             // 
             // cb_Code
             // 
-            this.cb_Code.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.cb_Code.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDown;
             this.cb_Code.Location = new System.Drawing.Point(8,104);
             this.cb_Code.Name = "cb_Code";
             this.cb_Code.Size = new System.Drawing.Size(223,23);

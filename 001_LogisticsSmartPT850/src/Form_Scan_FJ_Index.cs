@@ -73,9 +73,11 @@ namespace LogisticsSmart_PT850
             Form_Scan_FJ_Main rf = new Form_Scan_FJ_Main();
             rf.ZDCode = cb_Code.SelectedValue.ToString();
             rf.ZDName = cb_Code.Text;
-            // This is modal, so this form's Deactivate releases the scanner while the dialog is
-            // open.
+            // This form hands the scanner to the modal child and takes it back when the child
+            // closes, as not every host deactivates and activates it around the dialog.
+            Form_Scan_FJ_Index_Deactivate(null, null);
             rf.ShowDialog();
+            Form_Scan_FJ_Index_Activated(null, null);
         }
 
         private void cb_Code_KeyPress(object sender, KeyPressEventArgs e)

@@ -80,9 +80,11 @@ namespace LogisticsSmart_PT850
 
             Form_Scan_SJ_Main form_sjmain = new Form_Scan_SJ_Main{ RYCode = cb_Code.SelectedValue .ToString(), RYName = cb_Code.Text};
 
-            // The modal child deactivates this form, which hands the scanner events to the child
-            // until it closes.
+            // This form hands the scanner to the modal child and takes it back when the child
+            // closes, as not every host deactivates and activates it around the dialog.
+            Form_Scan_SJ_Index_Deactivate(null, null);
             form_sjmain.ShowDialog();
+            Form_Scan_SJ_Index_Activated(null, null);
         }
     }
 }

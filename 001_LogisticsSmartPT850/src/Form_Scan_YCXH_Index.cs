@@ -82,9 +82,11 @@ namespace LogisticsSmart_PT850
             this.cb_Code.SelectedValue = row[0].ToString();
 
             Form_Scan_YCXH_Main main = new Form_Scan_YCXH_Main() { ZDCode = this.cb_Code.SelectedValue.ToString(), ZDName = this.cb_Code.Text };
-            // While the dialog is open this form is deactivated and gives up the scanner. It takes
-            // the scanner back on reactivation.
+            // This form hands the scanner to the modal child and takes it back when the child
+            // closes, as not every host deactivates and activates it around the dialog.
+            Form_Scan_YCXH_Index_Deactivate(null, null);
             main.ShowDialog();
+            Form_Scan_YCXH_Index_Activated(null, null);
         }
     }
 }

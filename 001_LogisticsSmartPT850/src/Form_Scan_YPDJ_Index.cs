@@ -141,10 +141,12 @@ namespace LogisticsSmart_PT850
             //创建一个窗体类的对象并给窗体类的字段赋值
             Form_Scan_YPDJ_Main f1 = new Form_Scan_YPDJ_Main();
             // ParentCode is set before ShowDialog, which blocks until the child closes. This form
-            // is deactivated meanwhile, so its scanner handler is off until the child returns.
+            // gives up its scanner handler meanwhile and takes it back when the child returns.
             f1.ParentCode = this.tb_Code.Text;
             //操作子窗体
+            Form_Scan_YPDJ_Index_Deactivate(null, null);
             f1.ShowDialog();
+            Form_Scan_YPDJ_Index_Activated(null, null);
         }
     }
 }

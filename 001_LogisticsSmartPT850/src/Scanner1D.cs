@@ -20,9 +20,13 @@ namespace LogisticsSmart_PT850
 
         private ScannerEvent s;
 
+        /// <summary>
+        /// A handler added twice is held once, so a form activated again by its own call and by
+        /// its host still gets each read once.
+        /// </summary>
         public event ScannerEvent OnScanedEvent
         {
-            add { s += value; }
+            add { s -= value; s += value; }
             remove { s -= value; }
         }
 

@@ -163,6 +163,48 @@ namespace LogisticsSmart_PT850.Tests
             Assert.Matches(@"^01001 {11}\d{14}  WB-TRIGGER {6}ADMIN {4}1 {4}$", Ui.Lines("SJ.TXT")[0]);
         }
 
+        /// <summary>
+        /// Back from its scan screen, 收件's entry screen still holds its courier and takes the
+        /// next one read by the trigger.
+        /// </summary>
+        [Fact]
+        public void AnEntryScreenReadsAgainAfterItsScanScreenCloses()
+        {
+            Form_Main menu = Ui.LogIn();
+            Form index = Ui.Open(menu, "bt_Scan_Receive_Click", "Form_Scan_SJ_Index");
+            Func<string> courier = () => Ui.Run(() => Ui.Get<ComboBox>(index, "cb_Code").Text);
+            Read("001");
+            Ui.Until(() => courier() == "001", "the courier read");
+            Ui.Open(index, "bt_Save_Click", "Form_Scan_SJ_Main");
+            string chosen = courier();
+            Read("S1");
+            Ui.Until(() => Ui.Lines("SJ.TXT").Length == 1, "the parcel read");
+            Ui.CloseAll(index);
+            Assert.Equal(chosen, courier());
+            Read("ADMIN");
+            Ui.Until(() => courier() == "ADMIN", "the second courier read");
+        }
+
+        /// <summary>A station number read by the trigger on 发件's entry screen is the one scanned for.</summary>
+        [Fact]
+        public void 发件TakesAStationReadByTheTrigger()
+        {
+            Form_Main menu = Ui.LogIn();
+            Form index = Ui.Open(menu, "bt_Scan_Outgoing_Click", "Form_Scan_FJ_Index");
+            Read("200");
+            Ui.Until(() => Ui.Run(() => Ui.Get<ComboBox>(index, "cb_Code").Text) == "200", "the station read");
+            Form fj = Ui.Open(index, "bt_Save_Click", "Form_Scan_FJ_Main");
+            Ui.Type(fj, "tb_Code", "F1");
+            Ui.Call(fj, "bt_Save_Click");
+            Assert.StartsWith("02200 ", Assert.Single(Ui.Lines("FJ.TXT")));
+        }
+
+        static void Read(string label)
+        {
+            File.WriteAllText(Path.Combine(Ui.Device, "label"), label + "\n");
+            Ui.Trigger();
+        }
+
         [Fact]
         public void TheHotKeyCyclesTheInputMethod()
         {
