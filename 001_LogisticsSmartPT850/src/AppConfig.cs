@@ -296,10 +296,10 @@ namespace LogisticsSmart_PT850
                     string str = "";
                     while ((str = sReader.ReadLine()) != null)
                     {
-                        // Each line is expected as "ID,Name". Split always yields at least one
-                        // item, and list[1] needs the comma.
+                        // Each line is expected as "ID,Name". A line without the comma, a blank
+                        // one among them, is skipped.
                         List<string> list = str.Split(new char[] { ',' }).ToList<string>();
-                        if (list != null && list.Count > 0)
+                        if (list != null && list.Count > 1)
                         {
                             DataRow row = dt.NewRow();
                             row["ID"] = list[0].Trim();
@@ -469,10 +469,9 @@ namespace LogisticsSmart_PT850
                     string str = "";
                     while ((str = sReader.ReadLine()) != null)
                     {
-                        // A matching line with no comma throws on strlist[1]. The first match
-                        // wins.
+                        // A line with no comma is skipped. The first match wins.
                         strlist = str.Split(new char[] { ',' }).ToList<string>();
-                        if (strlist != null && strlist.Count > 0 && strlist[0].Trim() == UserId.Trim())
+                        if (strlist != null && strlist.Count > 1 && strlist[0].Trim() == UserId.Trim())
                         {
                             return strlist[1].Trim();
                         }
@@ -501,7 +500,7 @@ namespace LogisticsSmart_PT850
                     {
                         // Same "ID,Name" layout as RY.txt, first match wins.
                         strlist = str.Split(new char[] { ',' }).ToList<string>();
-                        if (strlist != null && strlist.Count > 0 && strlist[0].Trim() == ZDId.Trim())
+                        if (strlist != null && strlist.Count > 1 && strlist[0].Trim() == ZDId.Trim())
                         {
                             return strlist[1].Trim();
                         }
@@ -579,6 +578,8 @@ namespace LogisticsSmart_PT850
                     System.IO.Stream webResponse = response.GetResponseStream();
                     StreamReader sReader = new StreamReader(webResponse);
                     string str = sReader.ReadToEnd();
+                    sReader.Close();
+                    response.Close();
                     // Only a body of exactly "OK", in any letter case, counts as success.
                     // Surrounding whitespace or extra text fails the upload.
                     if (str.ToUpper() == "OK")
@@ -611,22 +612,20 @@ namespace LogisticsSmart_PT850
             try
             {
                 WebRequest request = WebRequest.Create(address);
-                WebResponse response = request.GetResponse();
-
-                System.IO.Stream reader = response.GetResponseStream();
+                using (WebResponse response = request.GetResponse())
+                using (System.IO.Stream reader = response.GetResponseStream())
                 // FileMode.Create truncates an existing file. If the transfer fails partway, the
-                // partial file is left in place.
-                FileStream writer = new FileStream(fullpath, FileMode.Create, FileAccess.Write);
-                byte[] buff = new byte[1024];
-
-                int c = 0;
-                while ((c = reader.Read(buff, 0, buff.Length)) > 0)
+                // partial file is left in place, closed like the streams.
+                using (FileStream writer = new FileStream(fullpath, FileMode.Create, FileAccess.Write))
                 {
-                    writer.Write(buff, 0, c);
+                    byte[] buff = new byte[1024];
+
+                    int c = 0;
+                    while ((c = reader.Read(buff, 0, buff.Length)) > 0)
+                    {
+                        writer.Write(buff, 0, c);
+                    }
                 }
-                writer.Close();
-                reader.Close();
-                response.Close();
                 b = true;
             }
             catch (Exception ex)

@@ -79,9 +79,10 @@ namespace LogisticsSmart_PT850
                     while ((line = sr.ReadLine()) != null)
                     {
                         string[] userinfo = line.Split(',');
-                        // Empty fields are dropped first, so "A,,B" reads as user A, password B.
+                        // Empty fields are dropped first, so "A,,B" reads as user A, password B, and a
+                        // line without a password matches no login.
                         list = userinfo.Where(p => !string.IsNullOrEmpty(p)).ToList();
-                        if (list != null && list.Count > 0)
+                        if (list != null && list.Count > 1)
                         {
                             if (list[0].Trim() == tb_UserName.Text.ToUpper().Trim())
                             {
@@ -115,7 +116,7 @@ namespace LogisticsSmart_PT850
                     {
                         string[] userinfo = line.Split(',');
                         list = userinfo.Where(p => !string.IsNullOrEmpty(p)).ToList();
-                        if (list != null && list.Count > 0)
+                        if (list != null && list.Count > 1)
                         {
                             if (list[1] == UserName)
                                 return list[0];                            

@@ -323,90 +323,105 @@ namespace LogisticsSmart_PT850
         {
             Form_Scan_SJ_Index frm = new Form_Scan_SJ_Index();
             frm.ShowDialog();
+            frm.Dispose();
         }
 
         private void bt_Scan_Outgoing_Click(object sender, EventArgs e)
         {
             Form_Scan_FJ_Index frm = new Form_Scan_FJ_Index();
             frm.ShowDialog();
+            frm.Dispose();
         }
 
         private void bt_Scan_Arrive_Click(object sender, EventArgs e)
         {
             Form_Scan_DJ_Index frm = new Form_Scan_DJ_Index();
             frm.ShowDialog();
+            frm.Dispose();
         }
 
         private void bt_Scan_Send_Click(object sender, EventArgs e)
         {
             Form_Scan_PJ_Index frm = new Form_Scan_PJ_Index();
             frm.ShowDialog();
+            frm.Dispose();
         }
        
         private void bt_Scan_Puzzle_Click(object sender, EventArgs e)
         {
             Form_Scan_WT_Main frm = new Form_Scan_WT_Main();
             frm.ShowDialog();
+            frm.Dispose();
         }
 
         private void bt_Scan_Stay_Click(object sender, EventArgs e)
         {
             Form_Scan_LC_Main frm = new Form_Scan_LC_Main();
             frm.ShowDialog();
+            frm.Dispose();
         }
 
         private void bt_Scan_Outgoing_Sure_Click(object sender, EventArgs e)
         {
             Form_Scan_FQ_Index frm = new Form_Scan_FQ_Index();
             frm.ShowDialog();
+            frm.Dispose();
         }
 
         private void bt_Scan_Arrive_Sure_Click(object sender, EventArgs e)
         {
             Form_Scan_DQ_Index frm = new Form_Scan_DQ_Index();
             frm.ShowDialog();
+            frm.Dispose();
         }
 
         private void bt_Scan_RecordSelect_Click(object sender, EventArgs e)
         {
             Form_Query frm = new Form_Query();
             frm.ShowDialog();
+            frm.Dispose();
         }
 
         private void bt_Scan_Multiple_Click(object sender, EventArgs e)
         {
             Form_Scan_YPDJ_Index frm = new Form_Scan_YPDJ_Index();
             frm.ShowDialog();
+            frm.Dispose();
         }
 
         private void bt_Scan_Load_Click(object sender, EventArgs e)
         {
             Form_Scan_YCSH_Index frm = new Form_Scan_YCSH_Index();
             frm.ShowDialog();
+            frm.Dispose();
         }
 
         private void bt_Scan_Unload_Click(object sender, EventArgs e)
         {
             Form_Scan_YCXH_Index frm = new Form_Scan_YCXH_Index();
             frm.ShowDialog();
+            frm.Dispose();
         }
 
         private void bt_Scan_Bag_Click(object sender, EventArgs e)
         {
             Form_Scan_ZD_Index frm = new Form_Scan_ZD_Index();
             frm.ShowDialog();
+            frm.Dispose();
         }
 
         private void bt_Scan_Unbag_Click(object sender, EventArgs e)
         {
             Form_Scan_CD_Index frm = new Form_Scan_CD_Index();
             frm.ShowDialog();
+            frm.Dispose();
         }
 
         private void bt_Scan_Transfer_Click(object sender, EventArgs e)
         {
             Form_Scan_ZHD_Main frm = new Form_Scan_ZHD_Main();
             frm.ShowDialog();
+            frm.Dispose();
         }
 
         private void bt_Scan_Storage_Click(object sender, EventArgs e)
@@ -415,6 +430,7 @@ namespace LogisticsSmart_PT850
             AppConfig app = new AppConfig();
             Form_Scan_SJRK_Main frm = new Form_Scan_SJRK_Main { RYCode = Form_Login.UserId, RYName = app.GetUserNameByUserId(Form_Login.UserId) };
             frm.ShowDialog();
+            frm.Dispose();
         }
 
         #endregion
@@ -423,12 +439,14 @@ namespace LogisticsSmart_PT850
         {
             Form_Set frm = new Form_Set();
             frm.ShowDialog();
+            frm.Dispose();
         }
 
         private void bt_Scan_Sign_Click(object sender, EventArgs e)
         {
             Form_Scan_QS_Main frm = new Form_Scan_QS_Main();
             frm.ShowDialog();
+            frm.Dispose();
         }
 
         private void Form_Main_Load(object sender, EventArgs e)

@@ -277,6 +277,7 @@ namespace LogisticsSmart_PT850
              AppConfig appConfig = new AppConfig();
             string fileStr = string.Empty;
             bool Is = false;
+            bool uploaded = true;
             switch (cb_Type.Text)
             {
                 case "收件扫描":
@@ -348,13 +349,12 @@ namespace LogisticsSmart_PT850
                     progressBar1.Maximum = v_filenames.Count;
                     for (int i = 0; i < v_filenames.Count; i++)
                     {
-                        // The return value is ignored in the batch path, so one failed file does
-                        // not stop the others and no result message is shown.
-                        appConfig.UploadFile(v_filenames[i] + ".TXT");
+                        // One failed file does not stop the others; the message after the batch
+                        // tells whether every file went.
+                        uploaded = appConfig.UploadFile(v_filenames[i] + ".TXT") && uploaded;
                         progressBar1.Value = i + 1;
                     }
-                    // Marks the batch as done so the single-file upload and its message box
-                    // further down are skipped.
+                    // Marks the batch as done so the single-file upload further down is skipped.
                     Is = true;
                     break;
                 // Any text not in the list, including an empty box, is handled the same way as
@@ -373,7 +373,7 @@ namespace LogisticsSmart_PT850
                     progressBar1.Maximum = v_filenames1.Count;
                     for (int i = 0; i < v_filenames1.Count; i++)
                     {
-                        appConfig.UploadFile(v_filenames1[i] + ".TXT");
+                        uploaded = appConfig.UploadFile(v_filenames1[i] + ".TXT") && uploaded;
                         progressBar1.Value = i + 1;
                     }
                     Is = true;
@@ -382,6 +382,7 @@ namespace LogisticsSmart_PT850
             if (Is)
             {
                 progressBar1.Visible = false;
+                MessageBox.Show(uploaded ? "上传成功!" : "上传失败!", "提示");
             }
             else
             {

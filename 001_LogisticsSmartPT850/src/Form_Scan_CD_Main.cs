@@ -122,22 +122,22 @@ namespace LogisticsSmart_PT850
 
             // The record is 62 characters: type 2, bag 14, time 14, blank type 2, waybill 16, user
             // 9, count 5. PadRight only pads, so a longer value widens the record.
-            if (app.Data_Add(path, row) > 0)
+            try
             {
-                try
+                // The count is parsed before the write, so a count that is not a number saves
+                // nothing and shows the parse error.
+                int count = int.Parse(tb_Count.Text);
+                if (app.Data_Add(path, row) > 0)
                 {
-                    // The row is already written when the count is parsed, so a non-numeric count
-                    // is saved but leaves the totals unchanged.
-                    int count = int.Parse(tb_Count.Text);
                     number += count;
                     sum += count;
                     this.lb_Number.Text = "该袋已扫描：" + number;
                     this.lb_Sum.Text = "已采集：" + sum;
                 }
-                catch (Exception ex)
-                {
-                    MessageBox.Show(ex.Message);
-                }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
             }
 
             // The cleared text re-enters this handler and stops at the empty check. The flag stays

@@ -51,9 +51,9 @@ namespace LogisticsSmart_PT850
         private void bt_Save_Click(object sender, EventArgs e)
         {
             var t = cb_Code.DataSource as DataTable;
-            // The first row whose ID equals the text or whose Name contains it wins, so a partial
-            // name picks the earliest match in file order.
-            var info = t.AsEnumerable().FirstOrDefault(p => p.Field<string>("ID") == cb_Code.Text || p.Field<string>("Name").Contains(cb_Code.Text));
+            // A row whose ID is the text comes first, then the first row in table order whose Name
+            // contains it; an empty box matches no Name.
+            var info = t.AsEnumerable().OrderBy(p => p.Field<string>("ID") != cb_Code.Text).FirstOrDefault(p => p.Field<string>("ID") == cb_Code.Text || cb_Code.Text != "" && p.Field<string>("Name").Contains(cb_Code.Text));
             if (info == null)
             {
                 MessageBox.Show("该网点不存在!", "错误");
@@ -67,6 +67,7 @@ namespace LogisticsSmart_PT850
 
             Form_Scan_DJ_Index_Deactivate(null, null);
             form_sjmain.ShowDialog();
+            form_sjmain.Dispose();
             Form_Scan_DJ_Index_Activated(null, null);
         }
 

@@ -125,22 +125,22 @@ namespace LogisticsSmart_PT850
                           + tb_Count.Text.PadRight(5);
             // Counters update only when Data_Add returns more than 0. A failed append still resets
             // the inputs below.
-            if (app.Data_Add(path, data) > 0)
+            try
             {
-                try
+                // The count is parsed before the write, so a count that is not a number saves
+                // nothing and shows the parse error.
+                int data2 = int.Parse(tb_Count.Text);
+                if (app.Data_Add(path, data) > 0)
                 {
-                    // The record is written before the count is parsed. A non-numeric count
-                    // therefore leaves the line in the file but out of the displayed totals.
-                    int data2 = int.Parse(tb_Count.Text);
                     this.number += data2;
                     this.sum += data2;
                     lb_Number.Text = "该网点到件数：" + number.ToString();
                     lb_Sum.Text = "已采集：" + sum.ToString();
                 }
-                catch (Exception ex)
-                {
-                    MessageBox.Show(ex.Message);
-                }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
             }
             tb_Count.Text = "1";
 

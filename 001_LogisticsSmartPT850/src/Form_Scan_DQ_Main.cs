@@ -130,23 +130,23 @@ namespace LogisticsSmart_PT850
 
             // The record is 62 characters: type "11" 2, site code 14, time 14, two blanks, waybill
             // 16, user 9, count 5. The waybill starts at offset 32.
-            if (app.Data_Add(path, row) > 0)
+            try
             {
-                try
+                // The count is parsed before the write, so a count that is not a number saves
+                // nothing and shows the parse error.
+                int count = int.Parse(tb_Count.Text);
+                if (app.Data_Add(path, row) > 0)
                 {
-                    // The count is parsed after the row is written, so a non-numeric count stays
-                    // in the file but the totals skip it.
-                    int count = int.Parse(tb_Count.Text);
                     number += count;
                     sum += count;
 
                     this.lb_Number.Text = "该网点到件数：" + number;
                     this.lb_Sum.Text = "已采集：" + sum;
                 }
-                catch (Exception ex)
-                {
-                    MessageBox.Show(ex.Message);
-                }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
             }
 
             // The flag is disarmed before clearing. The resulting TextChanged then returns at the

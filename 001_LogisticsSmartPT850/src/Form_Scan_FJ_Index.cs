@@ -58,9 +58,9 @@ namespace LogisticsSmart_PT850
             // The cast assumes BindComboBox returned a DataTable with string "ID" and "Name"
             // columns.
             DataTable ZDList = (DataTable)cb_Code.DataSource;
-            // Matches an exact ID or any Name containing the text. The first row in table order
-            // wins, and empty text matches the first row that has a name.
-            DataRow row = ZDList.AsEnumerable().FirstOrDefault(p => p.Field<string>("ID") == cb_Code.Text || p.Field<string>("Name").Contains(cb_Code.Text));
+            // A row whose ID is the text comes first, then the first row in table order whose Name
+            // contains it; an empty box matches no Name.
+            DataRow row = ZDList.AsEnumerable().OrderBy(p => p.Field<string>("ID") != cb_Code.Text).FirstOrDefault(p => p.Field<string>("ID") == cb_Code.Text || cb_Code.Text != "" && p.Field<string>("Name").Contains(cb_Code.Text));
             if (row == null)
             {
                 MessageBox.Show("该网点不存在!" , "错误");
@@ -77,6 +77,7 @@ namespace LogisticsSmart_PT850
             // closes, as not every host deactivates and activates it around the dialog.
             Form_Scan_FJ_Index_Deactivate(null, null);
             rf.ShowDialog();
+            rf.Dispose();
             Form_Scan_FJ_Index_Activated(null, null);
         }
 

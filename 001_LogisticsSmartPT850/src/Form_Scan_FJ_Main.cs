@@ -135,6 +135,7 @@ namespace LogisticsSmart_PT850
             // tb_Count
             // 
             this.tb_Count.Location = new System.Drawing.Point(57, 112);
+            this.tb_Count.MaxLength = 5;
             this.tb_Count.Name = "tb_Count";
             this.tb_Count.Size = new System.Drawing.Size(174, 23);
             this.tb_Count.TabIndex = 3;
@@ -273,22 +274,22 @@ namespace LogisticsSmart_PT850
                 // The line is 2+14+14+2+16+9+5 = 62 characters, the same width as problem-parcel
                 // lines. PadRight never truncates, so an over-long site code, waybill or operator
                 // shifts the later fields.
-                if (app.Data_Add(path, text) > 0)
+                try
                 {
-                    try
+                    // The count is parsed before the write, so a count that is not a number saves
+                    // nothing and shows the parse error.
+                    int count = int.Parse(tb_Count.Text);
+                    if (app.Data_Add(path, text) > 0)
                     {
-                        // The line is already written here. A non-integer count leaves both totals
-                        // unchanged and shows the parse error.
-                        int count = int.Parse(tb_Count.Text);
                         number += count;
                         sum += count;
                         lb_Number.Text = "该网点发件数：" + number.ToString();
                         lb_Sum.Text = "已采集：" + sum.ToString();
                     }
-                    catch (Exception ex)
-                    {
-                        MessageBox.Show(ex.Message);
-                    }
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(ex.Message);
                 }
                 // Cleared before the code box is emptied, so the resulting TextChanged cannot save
                 // a second time.

@@ -168,9 +168,9 @@ namespace LogisticsSmart_PT850
         {
             DataTable dtZD = (DataTable)cb_Code.DataSource;
 
-            // The row matches on an exact ID or on a Name that contains the typed text. When
-            // several rows match, the first in table order wins.
-            DataRow ZD = dtZD.AsEnumerable().Where(p => p.Field<string>("ID") == cb_Code.Text || p.Field<string>("Name").Contains(cb_Code.Text)).FirstOrDefault();
+            // A row whose ID is the text comes first, then the first row in table order whose Name
+            // contains it; an empty box matches no Name.
+            DataRow ZD = dtZD.AsEnumerable().OrderBy(p => p.Field<string>("ID") != cb_Code.Text).Where(p => p.Field<string>("ID") == cb_Code.Text || cb_Code.Text != "" && p.Field<string>("Name").Contains(cb_Code.Text)).FirstOrDefault();
             if (ZD == null)
             {
                 MessageBox.Show("该网点不存在!", "错误");
@@ -185,6 +185,7 @@ namespace LogisticsSmart_PT850
             frm.ZDName = cb_Code.Text;
             Form_Scan_FQ_Index_Deactivate(null, null);
             frm.ShowDialog();
+            frm.Dispose();
             Form_Scan_FQ_Index_Activated(null, null);
 
         }

@@ -118,22 +118,22 @@ namespace LogisticsSmart_PT850
             string content = "12" + ZDCode.PadRight(14) + System.DateTime.Now.ToString("yyyyMMddHHmmss") + "  " + tb_Code.Text.PadRight(16) + Form_Login.UserId.PadRight(9) + tb_Count.Text.PadRight(5);
             // Totals move only when the append reports at least one line written, so a failed
             // write leaves the counters unchanged.
-            if (app.Data_Add(path, content) > 0)
+            try
             {
-                try
+                // The count is parsed before the write, so a count that is not a number saves
+                // nothing and shows the parse error.
+                int count = int.Parse(tb_Count.Text);
+                if (app.Data_Add(path, content) > 0)
                 {
-                    // A non-numeric count throws here after the line is already saved, so the file
-                    // and the on-screen totals drift apart until the form is reloaded.
-                    int count = int.Parse(tb_Count.Text);
                     number += count;
                     sum += count;
                     lb_Number.Text = "该网点发件数：" + number.ToString();
                     lb_Sum.Text = "已采集：" + sum.ToString();
                 }
-                catch (Exception ex)
-                {
-                    MessageBox.Show(ex.Message);
-                }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
             }
             // The flag is cleared before Text is emptied, because emptying Text raises TextChanged
             // again, and that call must fall through the guard without saving.

@@ -112,6 +112,7 @@ namespace LogisticsSmart_PT850
             // tb_Count
             // 
             this.tb_Count.Location = new System.Drawing.Point(57, 88);
+            this.tb_Count.MaxLength = 5;
             this.tb_Count.Name = "tb_Count";
             this.tb_Count.Size = new System.Drawing.Size(174, 23);
             this.tb_Count.TabIndex = 2;
@@ -200,7 +201,7 @@ namespace LogisticsSmart_PT850
 
         private void tb_Code_TextChanged(object sender, EventArgs e)
         {
-            // Only the code is required. An empty quantity writes a blank count field.
+            // Only the code is checked here; an empty quantity fails the count's parse below.
             if (string.IsNullOrEmpty(this.tb_Code.Text) || !Scanner1D.IsScan)
                 { Scanner1D.IsScan = false; return; }
 
@@ -220,20 +221,20 @@ namespace LogisticsSmart_PT850
             // A record is 16+14+2+16+9+5 = 62 characters when the fields fit: "08LC" padded to 16,
             // the time, two spaces, then the code. Longer values are not cut and shift later
             // fields.
-            if (this.app.Data_Add(path, Data) > 0)
+            try
             {
-                try
+                // The count is parsed before the write, so a count that is not a number saves
+                // nothing and shows the parse error.
+                int Count = int.Parse(this.tb_Count.Text);
+                if (this.app.Data_Add(path, Data) > 0)
                 {
-                    // If the quantity is not an integer, the record is already written, the total
-                    // stays unchanged, and the parse error is shown.
-                    int Count = int.Parse(this.tb_Count.Text);
                     this.sum += Count;
                     this.lb_Sum.Text = "已采集：" + this.sum;
                 }
-                catch (Exception ex)
-                {
-                    MessageBox.Show(ex.Message);
-                }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
             }
 
             // IsScan is reset before tb_Code is cleared, so the resulting TextChanged writes

@@ -114,22 +114,22 @@ namespace LogisticsSmart_PT850
             //itemID=04 + 业务员编号 + 日期【yyyyMMddHHmmss + 2个空格】 + 单号16 + 工号 + 数量
             string content = "04" + RYCode.PadRight(14) + System.DateTime.Now.ToString("yyyyMMddHHmmss") + "  " + tb_Code.Text.PadRight(16) + Form_Login.UserId.PadRight(9) + tb_Count.Text.PadRight(5);
             // Counters update only after a successful append.
-            if (app.Data_Add(path, content) > 0)
+            try
             {
-                try
+                // The count is parsed before the write, so a count that is not a number saves
+                // nothing and shows the parse error.
+                int count = int.Parse(tb_Count.Text);
+                if (app.Data_Add(path, content) > 0)
                 {
-                    // If the count does not parse, the record stays saved but the totals are not
-                    // updated.
-                    int count = int.Parse(tb_Count.Text);
                     number += count;
                     sum += count;
                     lb_Number.Text = "该业务员已采集：" + number.ToString();
                     lb_Sum.Text = "已采集：" + sum.ToString();
                 }
-                catch (Exception ex)
-                {
-                    MessageBox.Show(ex.Message);
-                }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
             }
             // Clear the flag before emptying tb_Code, because that change fires this handler again
             // and must not write a second record.

@@ -66,9 +66,9 @@ namespace LogisticsSmart_PT850
         private void bt_Save_Click(object sender, EventArgs e)
         {
             var t = cb_Code.DataSource as DataTable;
-            // An exact ID or any Name containing the text matches; the first such row in file
-            // order is taken.
-            var info = t.AsEnumerable().FirstOrDefault(p => p.Field<string>("ID") == cb_Code.Text || p.Field<string>("Name").Contains(cb_Code.Text));
+            // A row whose ID is the text comes first, then the first row in table order whose Name
+            // contains it; an empty box matches no Name.
+            var info = t.AsEnumerable().OrderBy(p => p.Field<string>("ID") != cb_Code.Text).FirstOrDefault(p => p.Field<string>("ID") == cb_Code.Text || cb_Code.Text != "" && p.Field<string>("Name").Contains(cb_Code.Text));
             if (info == null)
             {
                 MessageBox.Show("该业务员不存在!", "错误");
@@ -84,6 +84,7 @@ namespace LogisticsSmart_PT850
             // closes, as not every host deactivates and activates it around the dialog.
             Form_Scan_SJ_Index_Deactivate(null, null);
             form_sjmain.ShowDialog();
+            form_sjmain.Dispose();
             Form_Scan_SJ_Index_Activated(null, null);
         }
     }

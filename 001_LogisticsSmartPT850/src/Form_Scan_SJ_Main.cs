@@ -117,13 +117,13 @@ namespace LogisticsSmart_PT850
 
             // The record is 2+14+14+2+16+9+5 = 62 characters when no field overflows; PadRight
             // never truncates, so a longer value shifts every later field.
-            if (app.Data_Add(path, v) > 0)
+            try
             {
-                try
+                // The count is parsed before the write, so a count that is not a number saves
+                // nothing and shows the parse error.
+                int count = int.Parse(tb_Count.Text);
+                if (app.Data_Add(path, v) > 0)
                 {
-                    // A non-numeric count is already in the file by now; the parse failure only
-                    // shows its message and leaves both totals unchanged.
-                    int count = int.Parse(tb_Count.Text);
                     number += count;
                     sum += count;
                     //显示该业务员已采集数量
@@ -131,10 +131,10 @@ namespace LogisticsSmart_PT850
                     //显示已采集数量
                     lb_Sum.Text = "已采集：" + sum.ToString();
                 }
-                catch (Exception ex)
-                {
-                    MessageBox.Show(ex.Message);
-                }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
             }
             // Reset so later keystrokes in tb_Code do not each write a record.
             Scanner1D.IsScan = false;

@@ -118,6 +118,7 @@ namespace LogisticsSmart_PT850
             // tb_Count
             // 
             this.tb_Count.Location = new System.Drawing.Point(57, 95);
+            this.tb_Count.MaxLength = 5;
             this.tb_Count.Name = "tb_Count";
             this.tb_Count.Size = new System.Drawing.Size(174, 23);
             this.tb_Count.TabIndex = 2;
@@ -216,20 +217,20 @@ namespace LogisticsSmart_PT850
                 // The line is 16+14+2+16+9+5 = 62 characters. PadRight never truncates, so a
                 // longer waybill, operator or count shifts the fields after it.
                 string text = "07YN".PadRight(16) + DateTime.Now.ToString("yyyyMMddHHmmss") + "  " + tb_Code.Text.PadRight(16) + Form_Login.UserId.PadRight(9) + tb_Count.Text.PadRight(5);
-                if (app.Data_Add(path, text) > 0)
+                try
                 {
-                    try
+                    // The count is parsed before the write, so a count that is not a number saves
+                    // nothing and shows the parse error.
+                    int count = int.Parse(tb_Count.Text);
+                    if (app.Data_Add(path, text) > 0)
                     {
-                        // The line is already written at this point. A count that is not an
-                        // integer leaves the total unchanged and shows the parse error.
-                        int count = int.Parse(tb_Count.Text);
                         sum += count;
                         lb_Sum.Text = "已采集：" + sum.ToString();
                     }
-                    catch (Exception ex)
-                    {
-                        MessageBox.Show(ex.Message);
-                    }
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(ex.Message);
                 }
                 // IsScan is cleared before the code box is emptied, so the TextChanged raised by
                 // clearing it cannot save again.

@@ -164,9 +164,9 @@ namespace LogisticsSmart_PT850
         private void bt_Save_Click(object sender, EventArgs e)
         {
             DataTable dtZD = (DataTable)cb_Code.DataSource;
-            // An exact ID match or a Name containing the typed text is accepted. If more than one
-            // row qualifies, the first row in the table is taken.
-            DataRow ZD = dtZD.AsEnumerable().Where(p => p.Field<string>("ID") == cb_Code.Text || p.Field<string>("Name").Contains(cb_Code.Text)).FirstOrDefault();
+            // A row whose ID is the text comes first, then the first row in table order whose Name
+            // contains it; an empty box matches no Name.
+            DataRow ZD = dtZD.AsEnumerable().OrderBy(p => p.Field<string>("ID") != cb_Code.Text).Where(p => p.Field<string>("ID") == cb_Code.Text || cb_Code.Text != "" && p.Field<string>("Name").Contains(cb_Code.Text)).FirstOrDefault();
             if (ZD == null)
             {
                 MessageBox.Show("该网点不存在!", "错误");
@@ -181,6 +181,7 @@ namespace LogisticsSmart_PT850
             frm.ZDName = cb_Code.Text;
             Form_Scan_YCSH_Index_Deactivate(null, null);
             frm.ShowDialog();
+            frm.Dispose();
             Form_Scan_YCSH_Index_Activated(null, null);
 
         }

@@ -68,9 +68,9 @@ namespace LogisticsSmart_PT850
         private void bt_Save_Click(object sender, EventArgs e)
         {
             System.Data.DataTable node = (System.Data.DataTable)this.cb_Code.DataSource;
-            // Matches an exact ID or a Name containing the text, and the first matching row wins.
-            // Empty text matches any Name, since Contains of an empty string is true.
-            System.Data.DataRow row = node.AsEnumerable().FirstOrDefault(p => p.Field<string>("ID") == cb_Code.Text || p.Field<string>("Name").Contains(cb_Code.Text));
+            // A row whose ID is the text comes first, then the first row in table order whose Name
+            // contains it; an empty box matches no Name.
+            System.Data.DataRow row = node.AsEnumerable().OrderBy(p => p.Field<string>("ID") != cb_Code.Text).FirstOrDefault(p => p.Field<string>("ID") == cb_Code.Text || cb_Code.Text != "" && p.Field<string>("Name").Contains(cb_Code.Text));
             if (row == null)
             {
                 MessageBox.Show("该网点不存在!", "错误");
@@ -86,6 +86,7 @@ namespace LogisticsSmart_PT850
             // closes, as not every host deactivates and activates it around the dialog.
             Form_Scan_YCXH_Index_Deactivate(null, null);
             main.ShowDialog();
+            main.Dispose();
             Form_Scan_YCXH_Index_Activated(null, null);
         }
     }

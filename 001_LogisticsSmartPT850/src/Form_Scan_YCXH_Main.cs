@@ -203,14 +203,13 @@ namespace LogisticsSmart_PT850
             string temp = "13" + ZDCode.PadRight(14) + DateTime.Now.ToString("yyyyMMddHHmmss") + "  " + tb_Code.Text.PadRight(16) + Form_Login.UserId.PadRight(9) + tb_Count.Text.PadRight(5);
             // Data_Add returns 0 without writing when the waybill is already in the file and
             // Cumulative is false. In that case the totals stay unchanged.
-            if (app.Data_Add(path, temp) > 0)
+            try
             {
-                try
+                // The count is parsed before the write, so a count that is not a number saves
+                // nothing and shows the parse error.
+                int count = int.Parse(tb_Count.Text);
+                if (app.Data_Add(path, temp) > 0)
                 {
-                    // The record is already written by this point. If the quantity is not a
-                    // number, the line stays in the file but the on-screen totals are not
-                    // increased.
-                    int count = int.Parse(tb_Count.Text);
                     number = number + count;
                     sum = sum + count;
 
@@ -218,12 +217,12 @@ namespace LogisticsSmart_PT850
                     lb_Sum.Text = "已采集：" + sum.ToString();
 
                 }
-                catch(Exception ex )
-                {
-                    MessageBox.Show(ex.Message);
-                }
-                
             }
+            catch(Exception ex )
+            {
+                MessageBox.Show(ex.Message);
+            }
+            
             // IsScan is lowered before the box is cleared, so the TextChanged raised by the clear
             // cannot save again.
             Scanner1D.IsScan = false;//关闭扫描

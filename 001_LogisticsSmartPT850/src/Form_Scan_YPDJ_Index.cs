@@ -138,6 +138,9 @@ namespace LogisticsSmart_PT850
         //进行扫描主单操作
         private void bt_Save_Click(object sender, EventArgs e)
         {
+            // An empty box opens nothing, as a scan screen saves nothing for an empty waybill.
+            if (string.IsNullOrEmpty(this.tb_Code.Text))
+                return;
             //创建一个窗体类的对象并给窗体类的字段赋值
             Form_Scan_YPDJ_Main f1 = new Form_Scan_YPDJ_Main();
             // ParentCode is set before ShowDialog, which blocks until the child closes. This form
@@ -146,6 +149,7 @@ namespace LogisticsSmart_PT850
             //操作子窗体
             Form_Scan_YPDJ_Index_Deactivate(null, null);
             f1.ShowDialog();
+            f1.Dispose();
             Form_Scan_YPDJ_Index_Activated(null, null);
         }
     }

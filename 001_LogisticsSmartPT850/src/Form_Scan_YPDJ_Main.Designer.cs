@@ -119,6 +119,7 @@ namespace LogisticsSmart_PT850
             // tb_Count
             // 
             this.tb_Count.Location = new System.Drawing.Point(71,117);
+            this.tb_Count.MaxLength = 5;
             this.tb_Count.Name = "tb_Count";
             this.tb_Count.Size = new System.Drawing.Size(160,23);
             this.tb_Count.TabIndex = 3;

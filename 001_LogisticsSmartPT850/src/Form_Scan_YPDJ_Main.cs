@@ -114,20 +114,20 @@ namespace LogisticsSmart_PT850
             // every later field.
             string lines = "10" + ParentCode.PadRight(14) + DateTime.Now.ToString("yyyyMMddHHmmss") + "  " + 
                 tb_Code.Text.PadRight(16) + Form_Login.UserId.PadRight(9) + tb_Count.Text.PadRight(5);
-            // The count is parsed only after the write, so a non-numeric count is still saved but
-            // not added to sum.
-            if (app.Data_Add(path, lines) > 0)
+            try
             {
-                try
+                // The count is parsed before the write, so a count that is not a number saves
+                // nothing and shows the parse error.
+                int count = int.Parse(tb_Count.Text);
+                if (app.Data_Add(path, lines) > 0)
                 {
-                    int count = int.Parse(tb_Count.Text);
                     sum += count;
                     lb_Sum.Text = "已采集：" + sum.ToString();
                 }
-                catch (Exception ex)
-                {
-                    MessageBox.Show(ex.Message);
-                }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
             }
             Scanner1D.IsScan = false;
             tb_Count.Text = "1";

@@ -65,12 +65,15 @@ namespace LogisticsSmart_PT850
 
         private void bt_Save_Click(object sender, System.EventArgs e)
         {
+            // An empty box opens nothing, as a scan screen saves nothing for an empty waybill.
+            if (string.IsNullOrEmpty(tb_Code.Text))
+                return;
             Form_Scan_ZD_Main f = new Form_Scan_ZD_Main();
-            // The text is passed as it stands, even when empty, and the box is not cleared
-            // afterwards.
+            // The text is passed as it stands, and the box is not cleared afterwards.
             f.PacketCode = tb_Code.Text;
             Form_Scan_ZD_Index_Deactivate(null, null);
             f.ShowDialog();
+            f.Dispose();
             Form_Scan_ZD_Index_Activated(null, null);
         }
 

@@ -126,24 +126,23 @@ namespace LogisticsSmart_PT850
             
             // Totals change only when Data_Add reports more than 0. If the append fails, the
             // counters stay as they were and the input is still reset below.
-            if (app.Data_Add(path, data) > 0)
+            try
             {
-                try
+                // The count is parsed before the write, so a count that is not a number saves
+                // nothing and shows the parse error.
+                int data2 = int.Parse(tb_Count.Text);
+                if (app.Data_Add(path, data) > 0)
                 {
-                    // The line is already written before the count is parsed. A count that is not
-                    // an integer leaves the file holding the line while the on-screen totals skip
-                    // it; only the error message is shown.
-                    int data2 = int.Parse(tb_Count.Text);
                     this.number += data2;
                     this.sum += data2;
                     
                     lb_Sum.Text = "已采集：" + sum.ToString();
                     lb_Number.Text = "该袋已扫描：" + this.number.ToString();
                 }
-                catch (Exception ex)
-                {
-                    MessageBox.Show(ex.Message);
-                }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
             }
 
             Scanner1D.IsScan = false;

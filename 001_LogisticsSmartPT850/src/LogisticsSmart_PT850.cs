@@ -117,14 +117,13 @@ namespace LogisticsSmart_PT850
                             + tb_Count.Text.PadRight(5);
             // The running totals change only when Data_Add reports a positive result, so a failed
             // write leaves the labels matching the file.
-            if (app.Data_Add(path, str) > 0)
+            try
             {
-                try
+                // The count is parsed before the write, so a count that is not a number saves
+                // nothing and shows the parse error.
+                int count = int.Parse(tb_Count.Text);
+                if (app.Data_Add(path, str) > 0)
                 {
-                    // tb_Count is free text. A non-numeric value throws here after the record has
-                    // already been appended, so the file then holds a line the labels never
-                    // counted.
-                    int count = int.Parse(tb_Count.Text);
                     // Totals grow by the typed count, not by one per scan. Two saves with counts 3
                     // and 2 raise both labels by 5.
                     number = number + count;
@@ -132,8 +131,8 @@ namespace LogisticsSmart_PT850
                     lb_Number.Text = "该网点上车数：" + number.ToString();
                     lb_Sum.Text = "已采集：" + sum.ToString();
                 }
-                catch (Exception ex) { MessageBox.Show(ex.Message); }
             }
+            catch (Exception ex) { MessageBox.Show(ex.Message); }
             Scanner1D.IsScan = false;
             tb_Count.Text = "1";
             tb_Code.Focus();
@@ -258,6 +257,7 @@ namespace LogisticsSmart_PT850
             // tb_Count
             // 
             this.tb_Count.Location = new Point(57, 113);
+            this.tb_Count.MaxLength = 5;
             this.tb_Count.Name = "tb_Count";
             this.tb_Count.Size = new Size(174, 23);
             this.tb_Count.TabIndex = 3;
@@ -414,10 +414,10 @@ namespace LogisticsSmart_PT850
             app.Data_Add(path, str, 16);
             Scanner1D.IsScan = false;
             tb_Count.Text = "1";
-            // After a save, focus moves to the destination field and the waybill is cleared.
+            // After a save, focus goes back to the waybill, which is cleared for the next scan.
             // Weight, pay and destination keep their values for the next parcel. Only the piece
             // count goes back to 1.
-            tb_PointCode.Focus();
+            tb_Code.Focus();
             tb_Code.Text = string.Empty;
         }
         #endregion
@@ -546,6 +546,7 @@ namespace LogisticsSmart_PT850
             // tb_Count
             // 
             this.tb_Count.Location = new Point(92, 132);
+            this.tb_Count.MaxLength = 3;
             this.tb_Count.Name = "tb_Count";
             this.tb_Count.Size = new Size(139, 23);
             this.tb_Count.TabIndex = 4;

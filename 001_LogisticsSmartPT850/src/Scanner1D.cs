@@ -156,7 +156,8 @@ namespace LogisticsSmart_PT850
                 if (disposing)
                 {
                     ScannerMsg.SSI_Unregister(ScannerReader.Hwnd, ScannerMsg.WM_READMSG);
-                    scanKey.stopListen();
+                    if (scanKey != null)
+                        scanKey.stopListen();
                 }
             }
             disposed = true;

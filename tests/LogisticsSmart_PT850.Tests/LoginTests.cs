@@ -23,8 +23,9 @@ namespace LogisticsSmart_PT850.Tests
         [Fact]
         public void AWrongPasswordOrAnEmptyUserIsRefused()
         {
+            File.AppendAllText(Ui.Data + "USER.TXT", "NOPASSWORD\n");
             Form_Login login = Ui.ShowLogin();
-            foreach (string[] typed in new[] { new[] { "ADMIN", "124" }, new[] { "", "" } })
+            foreach (string[] typed in new[] { new[] { "ADMIN", "124" }, new[] { "", "" }, new[] { "nopassword", "" } })
             {
                 Ui.Type(login, "tb_UserName", typed[0]);
                 Ui.Type(login, "tb_Password", typed[1]);

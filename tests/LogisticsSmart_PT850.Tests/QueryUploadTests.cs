@@ -91,7 +91,8 @@ namespace LogisticsSmart_PT850.Tests
             File.WriteAllText(Ui.Data + "SJ.TXT", Record);
             File.WriteAllText(Ui.Data + "POD.TXT", "ADMIN    WB100           QS  20260101120000\n");
             Form query = Ui.Open(Ui.LogIn(), "bt_Scan_RecordSelect_Click", "Form_Query");
-            Ui.Call(query, "bt_Upload_Click");
+            Ui.Post(query, "bt_Upload_Click");
+            Assert.Equal("上传成功!", Ui.Answer());
             Assert.Equal(new[] { "POD.TXT", "SJ.TXT" }, Directory.GetFiles(Ui.Uploads).Select(Path.GetFileName).OrderBy(f => f));
         }
 
@@ -102,9 +103,12 @@ namespace LogisticsSmart_PT850.Tests
             Ui.Settings(menu, false, true, "tb_Port=" + Ui.ClosedPort);
             File.WriteAllText(Ui.Data + "SJ.TXT", Record);
             Form query = Ui.Open(menu, "bt_Scan_RecordSelect_Click", "Form_Query");
-            Ui.Type(query, "cb_Type", "收件扫描");
-            Ui.Post(query, "bt_Upload_Click");
-            Assert.Equal("上传失败!", Ui.Answer());
+            foreach (string type in new[] { "收件扫描", "上传全部文件" })
+            {
+                Ui.Type(query, "cb_Type", type);
+                Ui.Post(query, "bt_Upload_Click");
+                Assert.Equal("上传失败!", Ui.Answer());
+            }
             Assert.True(File.Exists(Ui.Data + "SJ.TXT"));
         }
     }

@@ -12,9 +12,9 @@ namespace LogisticsSmart_PT850.Tests
     public class ScanTests : Screens
     {
         /// <summary>
-        /// Each job from its menu button: the entry screen where it has one, a typed waybill
-        /// saved on the scan screen in its file's layout at the time of saving, and the record read
-        /// back by 查询 for its type.
+        /// Each job from its menu button: the entry screen where it has one, a count that is no
+        /// number refused with nothing saved, a typed waybill saved on the scan screen in its
+        /// file's layout at the time of saving, and the record read back by 查询 for its type.
         /// </summary>
         [Theory]
         [InlineData("bt_Scan_Receive_Click", "Form_Scan_SJ_Index", "cb_Code", "张", "Form_Scan_SJ_Main", "tb_Code=WB100", "SJ.TXT", @"^01001 {11}(?<t>\d{14})  WB100 {11}ADMIN {4}1 {4}$", "收件扫描")]
@@ -37,6 +37,14 @@ namespace LogisticsSmart_PT850.Tests
         {
             Form_Main menu = Ui.LogIn();
             Form form = Ui.OpenScreen(menu, button, entry, entryBox, entryValue, screen);
+            if (!new[] { "POD.TXT", "REDOC.TXT", "PICKUP.TXT" }.Contains(file))
+            {
+                Ui.Type(form, "tb_Code", "WB0");
+                Ui.Type(form, "tb_Count", "x");
+                Ui.Post(form, "bt_Save_Click");
+                Ui.Answer();
+                Assert.Empty(Ui.Lines(file));
+            }
             foreach (string box in typed.Split('|'))
                 Ui.Type(form, box.Split('=')[0], box.Split('=')[1]);
             Ui.Call(form, "bt_Save_Click");
@@ -60,10 +68,52 @@ namespace LogisticsSmart_PT850.Tests
             foreach (string[] entry in new[] { new[] { "bt_Scan_Send_Click", "Form_Scan_PJ_Index", "该业务员不存在!" }, new[] { "bt_Scan_Arrive_Sure_Click", "Form_Scan_DQ_Index", "该网点不存在!" } })
             {
                 Form form = Ui.Open(menu, entry[0], entry[1]);
-                Ui.Type(form, "cb_Code", "999");
-                Ui.Post(form, "bt_Save_Click");
-                Assert.Equal(entry[2], Ui.Answer());
+                foreach (string typed in new[] { "999", "" })
+                {
+                    Ui.Type(form, "cb_Code", typed);
+                    Ui.Post(form, "bt_Save_Click");
+                    Assert.Equal(entry[2], Ui.Answer());
+                }
                 Ui.CloseAll(menu);
+            }
+        }
+
+        /// <summary>A station's number is its own, though a name listed before it holds the same digits.</summary>
+        [Fact]
+        public void AnEntryScreenTakesTheStationWhoseNumberIsTyped()
+        {
+            File.WriteAllText(Ui.Data + "ZD.TXT", "100,A站200\n200,B站\n");
+            Form fq = Ui.OpenScreen(Ui.LogIn(), "bt_Scan_Outgoing_Sure_Click", "Form_Scan_FQ_Index", "cb_Code", "200", "Form_Scan_FQ_Main");
+            Ui.Type(fq, "tb_Code", "WB100");
+            Ui.Call(fq, "bt_Save_Click");
+            Assert.StartsWith("12200 ", Assert.Single(Ui.Lines("FJQR.TXT")));
+        }
+
+        /// <summary>装袋, 拆袋 and 一票多件 open no scan screen for an empty bag or master code.</summary>
+        [Fact]
+        public void AnEmptyBagOrMasterCodeOpensNoScanScreen()
+        {
+            Form_Main menu = Ui.LogIn();
+            foreach (string[] entry in new[] { new[] { "bt_Scan_Bag_Click", "Form_Scan_ZD_Index" }, new[] { "bt_Scan_Unbag_Click", "Form_Scan_CD_Index" }, new[] { "bt_Scan_Multiple_Click", "Form_Scan_YPDJ_Index" } })
+            {
+                Form form = Ui.Open(menu, entry[0], entry[1]);
+                Ui.Key(form, "tb_Code_KeyPress", "tb_Code", '\r');
+                Assert.Equal(form, Ui.Run(() => Application.OpenForms.Cast<Form>().Last()));
+                Ui.CloseAll(menu);
+            }
+        }
+
+        /// <summary>A screen closed, as the menu and an entry screen open them, lets go of its window.</summary>
+        [Fact]
+        public void AClosedScreenIsDisposed()
+        {
+            Form index = Ui.Open(Ui.LogIn(), "bt_Scan_Receive_Click", "Form_Scan_SJ_Index");
+            Form sj = Ui.Open(index, "bt_Save_Click", "Form_Scan_SJ_Main");
+            foreach (Form form in new[] { sj, index })
+            {
+                Ui.Until(() => Ui.Run(() => Form.ActiveForm == form), form.Name + " in front");
+                Ui.Run(() => form.Close());
+                Ui.Until(() => Ui.Run(() => form.IsDisposed), form.Name + " disposed");
             }
         }
 
@@ -114,6 +164,17 @@ namespace LogisticsSmart_PT850.Tests
                 Ui.Call(rk, "bt_Save_Click");
             }
             Assert.Equal(new[] { "WB100", "WB200" }, Ui.Lines("PICKUP.TXT").Select(l => l.Substring(16, 16).Trim()));
+        }
+
+        /// <summary>After a save the next label read is the next parcel's waybill.</summary>
+        [Fact]
+        public void 收件入库SavesTheWaybillsReadOneAfterAnother()
+        {
+            Ui.Open(Ui.LogIn(), "bt_Scan_Storage_Click", "Form_Scan_SJRK_Main");
+            Read("WB100");
+            Ui.Until(() => Ui.Lines("PICKUP.TXT").Length == 1, "the first parcel read");
+            Read("WB200");
+            Ui.Until(() => Ui.Lines("PICKUP.TXT").Length == 2, "the second parcel read");
         }
 
         /// <summary>
