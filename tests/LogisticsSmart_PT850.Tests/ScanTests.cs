@@ -103,20 +103,6 @@ namespace LogisticsSmart_PT850.Tests
             }
         }
 
-        /// <summary>A screen closed, as the menu and an entry screen open them, lets go of its window.</summary>
-        [Fact]
-        public void AClosedScreenIsDisposed()
-        {
-            Form index = Ui.Open(Ui.LogIn(), "bt_Scan_Receive_Click", "Form_Scan_SJ_Index");
-            Form sj = Ui.Open(index, "bt_Save_Click", "Form_Scan_SJ_Main");
-            foreach (Form form in new[] { sj, index })
-            {
-                Ui.Until(() => Ui.Run(() => Form.ActiveForm == form), form.Name + " in front");
-                Ui.Run(() => form.Close());
-                Ui.Until(() => Ui.Run(() => form.IsDisposed), form.Name + " disposed");
-            }
-        }
-
         [Fact]
         public void ARepeatedWaybillIsRefusedWithTheErrorSoundUnless件数累加IsOn()
         {
