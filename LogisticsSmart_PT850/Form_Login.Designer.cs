@@ -11,7 +11,7 @@ namespace LogisticsSmart_PT850
         private System.Windows.Forms.TextBox tb_UserName;
         private System.Windows.Forms.TextBox tb_Password;
         private System.Windows.Forms.Button bt_Login;
-        private System.Windows.Forms.Button bt_Maintain;
+        private System.Windows.Forms.Button bt_Exit;
         private System.Windows.Forms.Label lb_Title;
 
         /// <summary> 
@@ -40,7 +40,7 @@ namespace LogisticsSmart_PT850
             this.tb_UserName = new System.Windows.Forms.TextBox();
             this.tb_Password = new System.Windows.Forms.TextBox();
             this.bt_Login = new System.Windows.Forms.Button();
-            this.bt_Maintain = new System.Windows.Forms.Button();
+            this.bt_Exit = new System.Windows.Forms.Button();
             this.lb_Title = new System.Windows.Forms.Label();
             this.SuspendLayout();
             // 
@@ -84,15 +84,15 @@ namespace LogisticsSmart_PT850
             this.bt_Login.Text = "登录[ENT]";
             this.bt_Login.Click += new System.EventHandler(this.bt_Login_Click);
             // 
-            // bt_Maintain
+            // bt_Exit
             // 
-            this.bt_Maintain.BackColor = System.Drawing.Color.SkyBlue;
-            this.bt_Maintain.Location = new System.Drawing.Point(142,191);
-            this.bt_Maintain.Name = "bt_Maintain";
-            this.bt_Maintain.Size = new System.Drawing.Size(76,25);
-            this.bt_Maintain.TabIndex = 3;
-            this.bt_Maintain.Text = "退出[ESC]";
-            this.bt_Maintain.Click += new System.EventHandler(this.bt_Maintain_Click);
+            this.bt_Exit.BackColor = System.Drawing.Color.SkyBlue;
+            this.bt_Exit.Location = new System.Drawing.Point(142,191);
+            this.bt_Exit.Name = "bt_Exit";
+            this.bt_Exit.Size = new System.Drawing.Size(76,25);
+            this.bt_Exit.TabIndex = 3;
+            this.bt_Exit.Text = "退出[ESC]";
+            this.bt_Exit.Click += new System.EventHandler(this.bt_Exit_Click);
             // 
             // lb_Title
             // 
@@ -109,7 +109,7 @@ namespace LogisticsSmart_PT850
             this.BackColor = System.Drawing.SystemColors.Window;
             this.ClientSize = new System.Drawing.Size(238,295);
             this.Controls.Add(this.lb_Title);
-            this.Controls.Add(this.bt_Maintain);
+            this.Controls.Add(this.bt_Exit);
             this.Controls.Add(this.bt_Login);
             this.Controls.Add(this.tb_Password);
             this.Controls.Add(this.tb_UserName);

@@ -13,7 +13,7 @@ namespace LogisticsSmart_PT850
     public partial class Form_Login : Form
     {
         private int vKey = 180;
-        private int HotKdyId = 49153;
+        private int HotKeyId = 49153;
 
         public static string UserName;
 
@@ -27,9 +27,9 @@ namespace LogisticsSmart_PT850
         {
             InitializeComponent();
             MsgWin = new SysUI.ProcMessageWindow();
-            // The same MsgWin handle and HotKdyId must be passed to the deregister call in
+            // The same MsgWin handle and HotKeyId must be passed to the deregister call in
             // Closing.
-            SysUI.D300SysUI_RegisterSwichSip(MsgWin.Hwnd, vKey, HotKdyId);
+            SysUI.D300SysUI_RegisterSwichSip(MsgWin.Hwnd, vKey, HotKeyId);
             SysUI.D300SysUI_SetResumeRegister(MsgWin.Hwnd, WM_RESUME);
         }
 
@@ -128,7 +128,7 @@ namespace LogisticsSmart_PT850
             return string.Empty;
         }
 
-        private void bt_Maintain_Click(object sender, EventArgs e)
+        private void bt_Exit_Click(object sender, EventArgs e)
         {
             Close();
         }
@@ -149,7 +149,7 @@ namespace LogisticsSmart_PT850
         private void Form_Login_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
             SysUI.D300SysUI_CloseSound();
-            SysUI.D300SysUI_DeRegisterSwitchSip(MsgWin.Hwnd, HotKdyId);
+            SysUI.D300SysUI_DeRegisterSwitchSip(MsgWin.Hwnd, HotKeyId);
             // Stops the trigger-key thread, which would otherwise keep the process alive.
             Scanner1D.GetInstance(this).Dispose();
         }

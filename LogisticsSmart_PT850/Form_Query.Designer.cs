@@ -145,7 +145,7 @@ namespace LogisticsSmart_PT850
             this.Controls.Add(this.label1);
             this.Name = "Form_Query";
             this.Text = "扫描纪录查询";
-            this.Load += new System.EventHandler(this.Form_RecordSelect_Load);
+            this.Load += new System.EventHandler(this.Form_Query_Load);
             this.ResumeLayout(false);
         }
 

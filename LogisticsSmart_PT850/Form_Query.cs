@@ -255,7 +255,7 @@ namespace LogisticsSmart_PT850
         }
 
 
-        private void Form_RecordSelect_Load(object sender, EventArgs e)
+        private void Form_Query_Load(object sender, EventArgs e)
         {
             // The grid is still unbound at this point, so this shows the count of the empty grid.
             this.lb_Count.Text = "条数:" + dataGrid1.VisibleRowCount;
@@ -276,7 +276,7 @@ namespace LogisticsSmart_PT850
         {
              AppConfig appConfig = new AppConfig();
             string fileStr = string.Empty;
-            bool Is = false;
+            bool isBatch = false;
             bool uploaded = true;
             switch (cb_Type.Text)
             {
@@ -355,7 +355,7 @@ namespace LogisticsSmart_PT850
                         progressBar1.Value = i + 1;
                     }
                     // Marks the batch as done so the single-file upload further down is skipped.
-                    Is = true;
+                    isBatch = true;
                     break;
                 // Any text not in the list, including an empty box, is handled the same way as
                 // "上传全部文件".
@@ -376,10 +376,10 @@ namespace LogisticsSmart_PT850
                         uploaded = appConfig.UploadFile(v_filenames1[i] + ".TXT") && uploaded;
                         progressBar1.Value = i + 1;
                     }
-                    Is = true;
+                    isBatch = true;
                     break;
             }
-            if (Is)
+            if (isBatch)
             {
                 progressBar1.Visible = false;
                 MessageBox.Show(uploaded ? "上传成功!" : "上传失败!", "提示");

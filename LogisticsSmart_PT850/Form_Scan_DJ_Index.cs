@@ -50,10 +50,10 @@ namespace LogisticsSmart_PT850
 
         private void bt_Save_Click(object sender, EventArgs e)
         {
-            var t = cb_Code.DataSource as DataTable;
+            var table = cb_Code.DataSource as DataTable;
             // A row whose ID is the text comes first, then the first row in table order whose Name
             // contains it; an empty box matches no Name.
-            var info = t.AsEnumerable().OrderBy(p => p.Field<string>("ID") != cb_Code.Text).FirstOrDefault(p => p.Field<string>("ID") == cb_Code.Text || cb_Code.Text != "" && p.Field<string>("Name").Contains(cb_Code.Text));
+            var info = table.AsEnumerable().OrderBy(p => p.Field<string>("ID") != cb_Code.Text).FirstOrDefault(p => p.Field<string>("ID") == cb_Code.Text || cb_Code.Text != "" && p.Field<string>("Name").Contains(cb_Code.Text));
             if (info == null)
             {
                 MessageBox.Show("该网点不存在!", "错误");
@@ -63,11 +63,11 @@ namespace LogisticsSmart_PT850
             // list name rather than what was typed.
             cb_Code.SelectedValue = info[0].ToString();
 
-            Form_Scan_DJ_Main form_sjmain = new Form_Scan_DJ_Main{ ZDCode = cb_Code.SelectedValue.ToString(), ZDName = cb_Code.Text};
+            Form_Scan_DJ_Main form_djmain = new Form_Scan_DJ_Main{ ZDCode = cb_Code.SelectedValue.ToString(), ZDName = cb_Code.Text};
 
             Form_Scan_DJ_Index_Deactivate(null, null);
-            form_sjmain.ShowDialog();
-            form_sjmain.Dispose();
+            form_djmain.ShowDialog();
+            form_djmain.Dispose();
             Form_Scan_DJ_Index_Activated(null, null);
         }
 

@@ -270,7 +270,7 @@ namespace LogisticsSmart_PT850
             if (!string.IsNullOrEmpty(tb_Code.Text) && Scanner1D.IsScan)
             {
                 //方向02+网点代码14位+日期时间14位+2空格+单号16位+工号9位+数量5位
-                string text = "02" + ZDCode.PadRight(14) + DateTime.Now.ToString("yyyyMMddHHmmss") + "  " + tb_Code.Text.PadRight(16) + Form_Login.UserId.PadRight(9) + tb_Count.Text.PadRight(5);
+                string data = "02" + ZDCode.PadRight(14) + DateTime.Now.ToString("yyyyMMddHHmmss") + "  " + tb_Code.Text.PadRight(16) + Form_Login.UserId.PadRight(9) + tb_Count.Text.PadRight(5);
                 // The line is 2+14+14+2+16+9+5 = 62 characters, the same width as problem-parcel
                 // lines. PadRight never truncates, so an over-long site code, waybill or operator
                 // shifts the later fields.
@@ -279,7 +279,7 @@ namespace LogisticsSmart_PT850
                     // The count is parsed before the write, so a count that is not a number saves
                     // nothing and shows the parse error.
                     int count = int.Parse(tb_Count.Text);
-                    if (app.Data_Add(path, text) > 0)
+                    if (app.Data_Add(path, data) > 0)
                     {
                         number += count;
                         sum += count;

@@ -65,10 +65,10 @@ namespace LogisticsSmart_PT850
 
         private void bt_Save_Click(object sender, EventArgs e)
         {
-            var t = cb_Code.DataSource as DataTable;
+            var table = cb_Code.DataSource as DataTable;
             // A row whose ID is the text comes first, then the first row in table order whose Name
             // contains it; an empty box matches no Name.
-            var info = t.AsEnumerable().OrderBy(p => p.Field<string>("ID") != cb_Code.Text).FirstOrDefault(p => p.Field<string>("ID") == cb_Code.Text || cb_Code.Text != "" && p.Field<string>("Name").Contains(cb_Code.Text));
+            var info = table.AsEnumerable().OrderBy(p => p.Field<string>("ID") != cb_Code.Text).FirstOrDefault(p => p.Field<string>("ID") == cb_Code.Text || cb_Code.Text != "" && p.Field<string>("Name").Contains(cb_Code.Text));
             if (info == null)
             {
                 MessageBox.Show("该业务员不存在!", "错误");

@@ -205,12 +205,12 @@ namespace LogisticsSmart_PT850
             if (!string.IsNullOrEmpty(tb_Code.Text) && Scanner1D.IsScan)
             {
                 //操作员 9 + 单号 16 + 签收状态 2 + 2 空格 + 时间 14
-                string text = Form_Login.UserId.PadRight(9) + tb_Code.Text.PadRight(16) + tb_Status.Text.PadRight(2) + "  " + DateTime.Now.ToString("yyyyMMddHHmmss");
+                string data = Form_Login.UserId.PadRight(9) + tb_Code.Text.PadRight(16) + tb_Status.Text.PadRight(2) + "  " + DateTime.Now.ToString("yyyyMMddHHmmss");
                 // AppConfig.Data_Add reads the waybill at offset 32, past the end of this line,
                 // so the record is appended here.
                 using (StreamWriter sWrite = new StreamWriter(path, true, Encoding.Default))
                 {
-                    sWrite.WriteLine(text);
+                    sWrite.WriteLine(data);
                 }
                 sum++;
                 lb_Sum.Text = "已采集：" + sum.ToString();

@@ -109,7 +109,7 @@ namespace LogisticsSmart_PT850
 
             //消息码 + 人员代码 + 当前时间 + 提单号 + 操作员代码+ 数量
             //  2      14          14         16        9          5
-            string v = "01" + this.RYCode.PadRight(14) +
+            string data = "01" + this.RYCode.PadRight(14) +
                            DateTime.Now.ToString("yyyyMMddHHmmss") + "  " +
                            tb_Code.Text.PadRight(16) +
                            Form_Login.UserId.PadRight(9) +
@@ -122,7 +122,7 @@ namespace LogisticsSmart_PT850
                 // The count is parsed before the write, so a count that is not a number saves
                 // nothing and shows the parse error.
                 int count = int.Parse(tb_Count.Text);
-                if (app.Data_Add(path, v) > 0)
+                if (app.Data_Add(path, data) > 0)
                 {
                     number += count;
                     sum += count;

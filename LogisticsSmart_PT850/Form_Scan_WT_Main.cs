@@ -216,13 +216,13 @@ namespace LogisticsSmart_PT850
             {
                 // The line is 16+14+2+16+9+5 = 62 characters. PadRight never truncates, so a
                 // longer waybill, operator or count shifts the fields after it.
-                string text = "07YN".PadRight(16) + DateTime.Now.ToString("yyyyMMddHHmmss") + "  " + tb_Code.Text.PadRight(16) + Form_Login.UserId.PadRight(9) + tb_Count.Text.PadRight(5);
+                string data = "07YN".PadRight(16) + DateTime.Now.ToString("yyyyMMddHHmmss") + "  " + tb_Code.Text.PadRight(16) + Form_Login.UserId.PadRight(9) + tb_Count.Text.PadRight(5);
                 try
                 {
                     // The count is parsed before the write, so a count that is not a number saves
                     // nothing and shows the parse error.
                     int count = int.Parse(tb_Count.Text);
-                    if (app.Data_Add(path, text) > 0)
+                    if (app.Data_Add(path, data) > 0)
                     {
                         sum += count;
                         lb_Sum.Text = "已采集：" + sum.ToString();

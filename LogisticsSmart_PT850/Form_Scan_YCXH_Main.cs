@@ -200,7 +200,7 @@ namespace LogisticsSmart_PT850
             // timestamp at 16–29, two spaces at 30–31, waybill at 32–47, user at 48–56, quantity
             // at 57–61. For example, waybill "ABC123" becomes "ABC123" followed by 10 spaces at
             // offset 32. The offsets hold only while each value fits its width.
-            string temp = "13" + ZDCode.PadRight(14) + DateTime.Now.ToString("yyyyMMddHHmmss") + "  " + tb_Code.Text.PadRight(16) + Form_Login.UserId.PadRight(9) + tb_Count.Text.PadRight(5);
+            string data = "13" + ZDCode.PadRight(14) + DateTime.Now.ToString("yyyyMMddHHmmss") + "  " + tb_Code.Text.PadRight(16) + Form_Login.UserId.PadRight(9) + tb_Count.Text.PadRight(5);
             // Data_Add returns 0 without writing when the waybill is already in the file and
             // Cumulative is false. In that case the totals stay unchanged.
             try
@@ -208,7 +208,7 @@ namespace LogisticsSmart_PT850
                 // The count is parsed before the write, so a count that is not a number saves
                 // nothing and shows the parse error.
                 int count = int.Parse(tb_Count.Text);
-                if (app.Data_Add(path, temp) > 0)
+                if (app.Data_Add(path, data) > 0)
                 {
                     number = number + count;
                     sum = sum + count;

@@ -112,14 +112,14 @@ namespace LogisticsSmart_PT850
             // Fixed-width line: "10", parent 14, time 14, two spaces, child 16, user 9, count 5,
             // which is 62 chars in all. PadRight never truncates, so a 17-char child code shifts
             // every later field.
-            string lines = "10" + ParentCode.PadRight(14) + DateTime.Now.ToString("yyyyMMddHHmmss") + "  " + 
+            string data = "10" + ParentCode.PadRight(14) + DateTime.Now.ToString("yyyyMMddHHmmss") + "  " + 
                 tb_Code.Text.PadRight(16) + Form_Login.UserId.PadRight(9) + tb_Count.Text.PadRight(5);
             try
             {
                 // The count is parsed before the write, so a count that is not a number saves
                 // nothing and shows the parse error.
                 int count = int.Parse(tb_Count.Text);
-                if (app.Data_Add(path, lines) > 0)
+                if (app.Data_Add(path, data) > 0)
                 {
                     sum += count;
                     lb_Sum.Text = "已采集：" + sum.ToString();

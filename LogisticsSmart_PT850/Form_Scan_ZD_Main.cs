@@ -130,11 +130,11 @@ namespace LogisticsSmart_PT850
             {
                 // The count is parsed before the write, so a count that is not a number saves
                 // nothing and shows the parse error.
-                int data2 = int.Parse(tb_Count.Text);
+                int count = int.Parse(tb_Count.Text);
                 if (app.Data_Add(path, data) > 0)
                 {
-                    this.number += data2;
-                    this.sum += data2;
+                    this.number += count;
+                    this.sum += count;
                     
                     lb_Sum.Text = "已采集：" + sum.ToString();
                     lb_Number.Text = "该袋已扫描：" + this.number.ToString();

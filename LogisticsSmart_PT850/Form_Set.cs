@@ -301,24 +301,24 @@ namespace LogisticsSmart_PT850
         private void bt_Download_Click(object sender, EventArgs e)
         {
             AppConfig appConfig = new AppConfig();
-            string text = string.Empty;
+            string url = string.Empty;
             string[] serverAddress = appConfig.GetServerAddress();
             if (string.IsNullOrEmpty(tb_Download.Text))
             {
                 // With no download path, files are fetched from the folder of the service path:
                 // everything up to and including its last '/'. For "svc/api/Upload.ashx" that
                 // gives "svc/api/"; with no '/' LastIndexOf is -1, so the folder part is empty.
-                text = "http://" + serverAddress[0] + ":" + serverAddress[1] + "/" + serverAddress[2].Substring(0, serverAddress[2].LastIndexOf('/') + 1);
+                url = "http://" + serverAddress[0] + ":" + serverAddress[1] + "/" + serverAddress[2].Substring(0, serverAddress[2].LastIndexOf('/') + 1);
             }
             else
             {
                 // The download path is read from the text box, so an unsaved edit takes effect
                 // here, while the IP and port come from the saved configuration.
-                text = "http://" + serverAddress[0] + ":" + serverAddress[1] + "/" + tb_Download.Text;
+                url = "http://" + serverAddress[0] + ":" + serverAddress[1] + "/" + tb_Download.Text;
             }
             if (cb_FileType.Text == "下载全部")
             {
-                string[] array = new string[3]
+                string[] files = new string[3]
                 {
                     "USER.TXT",
                     "RY.TXT",
@@ -328,12 +328,12 @@ namespace LogisticsSmart_PT850
                 // Minimum is 1 and each finished file sets Value to its 1-based count, so with
                 // three files the bar goes 1, 2, 3.
                 progressBar1.Minimum = 1;
-                progressBar1.Maximum = array.Length;
-                for (int i = 0; i < array.Length; i++)
+                progressBar1.Maximum = files.Length;
+                for (int i = 0; i < files.Length; i++)
                 {
                     // The result of each download is ignored here, so the loop goes on to the next
                     // file and no success message is shown.
-                    appConfig.DownloadFile(new Uri(text + array[i].ToLower()), "\\Program Files\\Data\\" + array[i]);
+                    appConfig.DownloadFile(new Uri(url + files[i].ToLower()), "\\Program Files\\Data\\" + files[i]);
                     progressBar1.Value = i + 1;
                 }
                 progressBar1.Visible = false;
@@ -342,8 +342,8 @@ namespace LogisticsSmart_PT850
             {
                 // Server file names are requested in lower case while the local copy keeps the
                 // upper-case name shown in the list, e.g. "ry.txt" is saved as "RY.TXT".
-                text += cb_FileType.Text.ToLower();
-                if (appConfig.DownloadFile(new Uri(text), "\\Program Files\\Data\\" + cb_FileType.Text))
+                url += cb_FileType.Text.ToLower();
+                if (appConfig.DownloadFile(new Uri(url), "\\Program Files\\Data\\" + cb_FileType.Text))
                 {
                     MessageBox.Show("下载成功!", "提示");
                 }

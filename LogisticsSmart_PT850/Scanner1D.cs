@@ -18,7 +18,7 @@ namespace LogisticsSmart_PT850
         private static bool _isscan = false;
         public delegate void ScannerEvent(ScannerMsg.BARCODE decodeMsg);
 
-        private ScannerEvent s;
+        private ScannerEvent scanedHandlers;
 
         /// <summary>
         /// A handler added twice is held once, so a form activated again by its own call and by
@@ -26,8 +26,8 @@ namespace LogisticsSmart_PT850
         /// </summary>
         public event ScannerEvent OnScanedEvent
         {
-            add { s -= value; s += value; }
-            remove { s -= value; }
+            add { scanedHandlers -= value; scanedHandlers += value; }
+            remove { scanedHandlers -= value; }
         }
 
         /// <summary>
@@ -37,10 +37,10 @@ namespace LogisticsSmart_PT850
         /// </summary>
         void OnScaned(ScannerMsg.BARCODE decodeMsg)
         {
-            if (s != null)
+            if (scanedHandlers != null)
             {
                 IsScan = true;
-                s(decodeMsg);
+                scanedHandlers(decodeMsg);
                 IsScan = false;
             }
         }
@@ -68,8 +68,8 @@ namespace LogisticsSmart_PT850
             {
                 scanKey = new ScanKey();
                 ScannerReader.OnScannerReader += new ScannerMsg.ScannerReader(ScanReader);
-                scanKey.OnScannerDown += new ScanKey.ScanneKeyDown(scanKey_OnScannerDown);
-                scanKey.OnScannerUp += new ScanKey.ScanneKeyUp(scanKey_OnScannerUp);
+                scanKey.OnScannerDown += new ScanKey.ScannerKeyDown(scanKey_OnScannerDown);
+                scanKey.OnScannerUp += new ScanKey.ScannerKeyUp(scanKey_OnScannerUp);
             }
         }
 
@@ -123,7 +123,7 @@ namespace LogisticsSmart_PT850
                 ScannerMsg.SSI_EnableScan();
                 return;
             }
-            if (s != null)
+            if (scanedHandlers != null)
             {
                 ScannerMsg.SSI_EnableScan();
             }
@@ -138,7 +138,7 @@ namespace LogisticsSmart_PT850
                 ScannerMsg.SSI_DisableScan();
                 return;
             }
-            if (s != null)
+            if (scanedHandlers != null)
             {
                 ScannerMsg.SSI_DisableScan();
             }

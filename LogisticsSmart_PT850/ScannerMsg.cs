@@ -291,7 +291,7 @@ namespace LogisticsSmart_PT850
             public byte ParameterEvent;
         }
 
-        ScannerReader t;
+        ScannerReader readerHandlers;
         System.Windows.Forms.Form msgform = null;
 
         public delegate void ScannerReader(object sender, EventArgs e);
@@ -300,8 +300,8 @@ namespace LogisticsSmart_PT850
         /// </summary>
         public event ScannerReader OnScannerReader
         {
-            add { t += value; }
-            remove { t -= value; }
+            add { readerHandlers += value; }
+            remove { readerHandlers -= value; }
         }
 
         /// <summary>
@@ -323,9 +323,9 @@ namespace LogisticsSmart_PT850
                 // the event.
                 if (msg.WParam == (IntPtr)(int)ScannerMessage.SM_DATAREADY)
                 {
-                    // Throws if no handler is attached, because t is invoked without a null check;
-                    // Scanner1D subscribes right after a successful SSI_Register.
-                    t(this, new EventArgs());
+                    // Throws if no handler is attached, because readerHandlers is invoked without a null
+                    // check; Scanner1D subscribes right after a successful SSI_Register.
+                    readerHandlers(this, new EventArgs());
                 }
             }
             // Every message, handled or not, still reaches the base window procedure.

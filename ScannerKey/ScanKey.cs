@@ -17,10 +17,10 @@ namespace ScannerKey
 
 
         // 输入设备按下的事件和委托
-        public delegate void ScanneKeyUp(object sender, EventArgs e);
-        public event ScanneKeyUp OnScannerUp;
-        public delegate void ScanneKeyDown(object sender, EventArgs e);
-        public event ScanneKeyDown OnScannerDown;
+        public delegate void ScannerKeyUp(object sender, EventArgs e);
+        public event ScannerKeyUp OnScannerUp;
+        public delegate void ScannerKeyDown(object sender, EventArgs e);
+        public event ScannerKeyDown OnScannerDown;
 
         private System.Threading.ThreadStart scannerThreadDelegateListen = null;  // 启动线程
         private System.Threading.Thread scannerThreadListen = null;               // 启动线程
@@ -95,7 +95,7 @@ namespace ScannerKey
                             {
                                 // Handlers run on the polling thread; a slow handler delays the
                                 // next poll.
-                                ScanneKeyDown downHandler = OnScannerDown;
+                                ScannerKeyDown downHandler = OnScannerDown;
                                 if (downHandler != null)
                                 {
                                     downHandler(this, new EventArgs());
@@ -113,7 +113,7 @@ namespace ScannerKey
                         // 监听到上升沿后会连续三次进入又1 1，导致三次事件
                         // 因此加了firstValue
 
-                        ScanneKeyUp upHandler = OnScannerUp;
+                        ScannerKeyUp upHandler = OnScannerUp;
                         if (upHandler != null)
                         {
                             upHandler(this, new EventArgs());
