@@ -136,7 +136,7 @@ namespace LogisticsSmart_PT850
         private void tb_Password_KeyPress(object sender, KeyPressEventArgs e)
         {
             // ESC closes the form. Enter runs the login.
-            if (e.KeyChar == (char)27)
+            if (e.KeyChar == (char)Keys.Escape)
             {
                 Close();
             }

@@ -401,13 +401,13 @@ namespace LogisticsSmart_PT850
 
         private void cb_Type_KeyPress(object sender, KeyPressEventArgs e)
         {
-            // 27 is Escape and closes the form. 13 is Enter and runs the query as if the query
-            // button had been pressed.
-            if (e.KeyChar == 27)
+            // Escape closes the form. Enter runs the query as if the query button had been
+            // pressed.
+            if (e.KeyChar == (char)Keys.Escape)
             {
                 Close();
             }
-            if (e.KeyChar == 13)
+            if (e.KeyChar == (char)Keys.Enter)
             {
                 // The handler does not use its arguments, so nulls are passed.
                 this.bt_Select_Click(null,null);

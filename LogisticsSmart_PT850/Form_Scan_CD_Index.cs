@@ -79,12 +79,11 @@ namespace LogisticsSmart_PT850
 
         private void tb_Code_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
         {
-            // 27 is Esc and 13 is Enter.
-            if ((int)e.KeyChar == 27)
+            if (e.KeyChar == (char)Keys.Escape)
             {
                 Close();
             }
-            if ((int)e.KeyChar == 13)
+            if (e.KeyChar == (char)Keys.Enter)
             {
                 bt_Save_Click(null, null);
             }

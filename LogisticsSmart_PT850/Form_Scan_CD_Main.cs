@@ -73,12 +73,12 @@ namespace LogisticsSmart_PT850
         }
         private void tb_Count_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (e.KeyChar == Convert.ToChar(27))//ESC
+            if (e.KeyChar == (char)Keys.Escape)//ESC
             {
                 this.Close();
             }
             // tb_Code and tb_Count share this handler, so Enter in either field saves.
-            if (e.KeyChar == Convert.ToChar(13))//回车
+            if (e.KeyChar == (char)Keys.Enter)//回车
             {
                 Scanner1D.IsScan = true;
                 tb_Code_TextChanged(null, null);

@@ -74,12 +74,12 @@ namespace LogisticsSmart_PT850
         private void cb_Code_KeyPress(object sender, KeyPressEventArgs e)
         {
             //退出
-            if (e.KeyChar == 27)
+            if (e.KeyChar == (char)Keys.Escape)
             {
                 this.Close();
             }
             //进入
-            if (e.KeyChar == 13)
+            if (e.KeyChar == (char)Keys.Enter)
             {
                 bt_Save_Click(null, null);
             }

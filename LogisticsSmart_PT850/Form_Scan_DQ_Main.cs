@@ -76,11 +76,11 @@ namespace LogisticsSmart_PT850
 
         private void tb_Count_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (e.KeyChar == Convert.ToChar(27))//ESC
+            if (e.KeyChar == (char)Keys.Escape)//ESC
             {
                 this.Close();
             }
-            if (e.KeyChar == Convert.ToChar(13))//回车
+            if (e.KeyChar == (char)Keys.Enter)//回车
             {
                 // Enter in tb_Code or tb_Count arms IsScan; without it the handler writes nothing.
                 Scanner1D.IsScan = true;

@@ -83,7 +83,7 @@ namespace LogisticsSmart_PT850
 
         private void cb_Code_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (e.KeyChar == (char)27)
+            if (e.KeyChar == (char)Keys.Escape)
             {
                 Close();
             }

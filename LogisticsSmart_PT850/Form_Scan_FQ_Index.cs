@@ -151,11 +151,11 @@ namespace LogisticsSmart_PT850
       
         private void cb_Code_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if ((int)e.KeyChar == (int)Keys.Escape)//退出按钮退出
+            if (e.KeyChar == (char)Keys.Escape)//退出按钮退出
             {
                 this.Close();
             }
-            if ((int)e.KeyChar == (int)Keys.Enter)//进入按钮
+            if (e.KeyChar == (char)Keys.Enter)//进入按钮
             {
                 this.bt_Save_Click(null,null);
             }

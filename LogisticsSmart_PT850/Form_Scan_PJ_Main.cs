@@ -76,12 +76,12 @@ namespace LogisticsSmart_PT850
 
         private void tb_Count_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (e.KeyChar == 27)//ESC
+            if (e.KeyChar == (char)Keys.Escape)//ESC
             {
                 this.Close();
             }
             //扫描到的条码
-            if (e.KeyChar == 13)//回车
+            if (e.KeyChar == (char)Keys.Enter)//回车
             {
                 Scanner1D.IsScan = true;
                 this.tb_Code_TextChanged(null, null);

@@ -188,12 +188,12 @@ namespace LogisticsSmart_PT850
 
         private void tb_Status_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
         {
-            // 27 is Esc and 13 is Enter. Both text boxes use this handler.
-            if ((int)(e.KeyChar) == 27)
+            // Both text boxes use this handler.
+            if (e.KeyChar == (char)Keys.Escape)
             {
                 Close();
             }
-            if ((int)(e.KeyChar) == 13)
+            if (e.KeyChar == (char)Keys.Enter)
             {
                 Scanner1D.IsScan = true;
                 tb_Code_TextChanged(null, null);

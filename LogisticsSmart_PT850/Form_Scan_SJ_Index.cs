@@ -42,17 +42,17 @@ namespace LogisticsSmart_PT850
         }
 
         /// <summary>
-        /// 27 is Esc and 13 is Enter, matching the button captions.
+        /// Esc and Enter do what the button captions say.
         /// </summary>
         private void cb_Code_KeyPress(object sender, KeyPressEventArgs e)
         {
             //退出
-            if (e.KeyChar == 27)
+            if (e.KeyChar == (char)Keys.Escape)
             {
                 this.Close();
             }
             //进入
-            if (e.KeyChar == 13)
+            if (e.KeyChar == (char)Keys.Enter)
             {
                 bt_Save_Click(null, null);
             }

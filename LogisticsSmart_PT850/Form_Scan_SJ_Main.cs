@@ -71,12 +71,12 @@ namespace LogisticsSmart_PT850
         private void tb_Count_KeyPress(object sender, KeyPressEventArgs e)
         {
             //退出
-            if (e.KeyChar == 27)
+            if (e.KeyChar == (char)Keys.Escape)
             {
                 this.Close();
             }
             //进入
-            if (e.KeyChar == 13)
+            if (e.KeyChar == (char)Keys.Enter)
             {
                 // Enter in tb_Code also lands here, since both boxes share this handler.
                 Scanner1D.IsScan = true;

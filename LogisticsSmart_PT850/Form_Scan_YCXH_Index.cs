@@ -49,11 +49,11 @@ namespace LogisticsSmart_PT850
 
         private void cb_Code_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (e.KeyChar == Convert.ToChar(27))//ESC
+            if (e.KeyChar == (char)Keys.Escape)//ESC
             {
                 this.Close();
             }
-            if (e.KeyChar == Convert.ToChar(13))//回车
+            if (e.KeyChar == (char)Keys.Enter)//回车
             {
                 // Enter in the combo box runs the same lookup as the button.
                 bt_Save_Click(null, null);

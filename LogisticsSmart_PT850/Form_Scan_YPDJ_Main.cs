@@ -67,7 +67,7 @@ namespace LogisticsSmart_PT850
 
         private void tb_Count_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (e.KeyChar == (char)27)
+            if (e.KeyChar == (char)Keys.Escape)
             {
                 Close();
             }

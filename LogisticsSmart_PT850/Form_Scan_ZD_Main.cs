@@ -73,14 +73,14 @@ namespace LogisticsSmart_PT850
         private void tb_Count_KeyPress(object sender, KeyPressEventArgs e)
         {
             //Esc
-            if (e.KeyChar == 27)
+            if (e.KeyChar == (char)Keys.Escape)
             {
                 this.Close();
                 return;
             }
 
             //Enter
-            if (e.KeyChar == 13)
+            if (e.KeyChar == (char)Keys.Enter)
             {
                 Scanner1D.IsScan = true;
                 tb_Code_TextChanged(null, null);

@@ -181,7 +181,7 @@ namespace LogisticsSmart_PT850
 
         private void tb_GoCode_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (e.KeyChar == (char)27)
+            if (e.KeyChar == (char)Keys.Escape)
             {
                 this.Close();
             }

@@ -284,19 +284,19 @@ namespace LogisticsSmart_PT850
         }
         private void tb_IP_KeyPress(object sender, KeyPressEventArgs e)
         {
-            // Enter (13) saves and Escape (27) closes; every text box shares this handler.
-            if ((int)e.KeyChar == 13)
+            // Enter saves and Escape closes; every text box shares this handler.
+            if (e.KeyChar == (char)Keys.Enter)
             {
                 bt_Save_Click(null, null);
             }
-            if ((int)e.KeyChar == 27)
+            if (e.KeyChar == (char)Keys.Escape)
             {
-                base.Close();
+                Close();
             }
         }
         private void bt_Back_Click(object sender, EventArgs e)
         {
-            base.Close();
+            Close();
         }
         private void bt_Download_Click(object sender, EventArgs e)
         {

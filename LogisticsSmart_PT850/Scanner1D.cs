@@ -86,7 +86,7 @@ namespace LogisticsSmart_PT850
             {
                 // Acknowledges the read with a sound reminder; the engine expects this after each
                 // data message or data may stall.
-                ScannerMsg.SSI_ReadOK(1);
+                ScannerMsg.SSI_ReadOK((uint)ScannerMsg.ScannerOK.SoundRemind);
                 System.Text.StringBuilder codeName = new System.Text.StringBuilder();
                 // Setting Length to 64 fills the builder so the native call has a 64-character
                 // buffer to write into.

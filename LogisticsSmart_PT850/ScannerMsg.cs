@@ -316,8 +316,7 @@ namespace LogisticsSmart_PT850
         /// </summary>
         protected override void WndProc(ref Microsoft.WindowsCE.Forms.Message msg)
         {
-            int umsg = msg.Msg;
-            if (umsg == WM_READMSG)
+            if (msg.Msg == WM_READMSG)
             {
                 // Other notification codes on WM_READMSG pass to the base handler without raising
                 // the event.
