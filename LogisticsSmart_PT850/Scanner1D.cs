@@ -21,12 +21,13 @@ namespace LogisticsSmart_PT850
         private ScannerEvent scanedHandlers;
 
         /// <summary>
-        /// A handler added twice is held once, so a form activated again by its own call and by
-        /// its host still gets each read once.
+        /// Only the screen activated last listens, as each adds its handler on Activated: a form
+        /// activated again by its own call and by its host gets each read once, and a closed
+        /// screen whose Deactivate never came (Mono can skip it) gets none.
         /// </summary>
         public event ScannerEvent OnScanedEvent
         {
-            add { scanedHandlers -= value; scanedHandlers += value; }
+            add { scanedHandlers = value; }
             remove { scanedHandlers -= value; }
         }
 

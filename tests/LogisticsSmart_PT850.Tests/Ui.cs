@@ -225,8 +225,9 @@ namespace LogisticsSmart_PT850.Tests
             while ((top = Top()) != null && top != keep)
             {
                 // As a person does: a screen is closed once it is in front, so that it lets the
-                // scanner go on Deactivate.
-                Until(() => Run(() => Form.ActiveForm == top), top.Name + " in front");
+                // scanner go on Deactivate. The window manager may leave it behind after a message
+                // box, where a person would tap it.
+                Until(() => Run(() => { if (Form.ActiveForm != top) top.Activate(); return Form.ActiveForm == top; }), top.Name + " in front");
                 if (top is Form_Main)
                     Run(() => top.GetType().GetField("IsExit", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(top, true));
                 Run(() => top.Close());
